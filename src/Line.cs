@@ -1,0 +1,102 @@
+using UnityEngine;
+using System;
+
+/// <summary>
+/// Builds share text and opens the chat app through an Android VIEW intent. In the Windows editor
+/// nothing happens.
+/// </summary>
+public static class Line
+{
+	public static string MessageTemplate = "パイを探してスラッシュしまくれ！パイスラで"; 
+	public static string Template1 = "Pを獲得！";
+	public static string Templete2 = "おすすめアプリ 「パイスラッシュ」 http://promo.example/app";
+
+    private static void Post(string message)
+    {
+        // Only the Windows editor is skipped. Every other platform attempts the Android calls.
+        if (Application.platform != RuntimePlatform.WindowsEditor)
+        {
+            try
+            {
+                AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+                AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+
+                AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
+                AndroidJavaObject uriObject = null;
+                // The message is appended to the URI as it is, without encoding.
+                uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "line://msg/text/" + message);
+
+                AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent", "android.intent.action.VIEW");
+                intentObject.Call<AndroidJavaObject>("setData", uriObject);
+
+                currentActivity.Call("startActivity", intentObject);
+                if (intentObject != null)
+                {
+                    intentObject.Dispose();
+                }
+                if (uriClass != null)
+                {
+                    uriClass.Dispose();
+                }
+                if (currentActivity != null)
+                {
+                    currentActivity.Dispose();
+                }
+                if (unityPlayer != null)
+                {
+                    unityPlayer.Dispose();
+                }
+            }
+            catch (Exception)
+            {
+                // LINEがアンインストールされていたらMarketへ誘導する
+                AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+                // Any exception in the share attempt leads here, and the app's store page is
+                // opened instead. This fallback is not itself wrapped in a try.
+                AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+
+                AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
+
+                AndroidJavaObject myIntent = new AndroidJavaObject("android.content.Intent",
+                                "android.intent.action.VIEW", 
+                                uriClass.CallStatic<AndroidJavaObject>("parse", "market://details?id=jp.naver.line.android"));
+
+                currentActivity.Call("startActivity", myIntent);
+                if (myIntent != null)
+                {
+                    myIntent.Dispose();
+                }
+                if (uriClass != null)
+                {
+                    uriClass.Dispose();
+                }
+                if (currentActivity != null)
+                {
+                    currentActivity.Dispose();
+                }
+                if (unityPlayer != null)
+                {
+                    unityPlayer.Dispose();
+                }
+            }
+        }
+    }
+
+    public static void PostMessage()
+    {
+        Post(Templete2);
+    }
+
+	public static void PostMessage(string message)
+    {
+        // Example: a message of "120" posts MessageTemplate, "120", Template1, a newline, then
+        // Templete2.
+        Post(MessageTemplate + message + Template1 + "\n" + Templete2);
+    }
+
+    public static void PostMessage(string message, string prefixMessage)
+    {
+        // The prefix takes the place of MessageTemplate.
+        Post(prefixMessage + message + Template1 + "\n" + Templete2);
+    }
+}

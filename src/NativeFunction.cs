@@ -1,0 +1,6 @@
+using UnityEngine;
+#pragma warning disable 0429
+
+public class NativeFunction
+{
+}
