@@ -94,6 +94,7 @@ public class GameContext : MonoBehaviour {
 	/// builds nothing twice.
 	/// </summary>
 	public void CreateDialog() {
+		isOpenDialog = true;
 		if (bgTexture == null) {
 			bgTexture = new GameObject ("quitDialogBackGround");
 			bgTexture.AddComponent<TextureController> ();
@@ -150,6 +151,7 @@ public class GameContext : MonoBehaviour {
 	}
 	
 	public void Finish() {
+		Application.LoadLevelAdditive ("QuitScreen");
 	}
 
 
