@@ -1390,8 +1390,10 @@ public class GamePlayScreen : MonoBehaviour
 				//残り時間がなくなったのでゲーム数回復するための計算。
 				while (true) {
 					this.gameCount ++;
-					if (this.showTime - this.gameContext.saveDataManager.AddTime > this.gameContext.saveDataManager.AddTime) {
-						this.showTime -= this.gameContext.saveDataManager.AddTime;
+					// showTime is the overdue time as a negative span; while another AddTime of it
+					// has passed, another play is due.
+					if (this.showTime + this.gameContext.saveDataManager.AddTime <= TimeSpan.Zero) {
+						this.showTime += this.gameContext.saveDataManager.AddTime;
 					}else{
 						//1ゲームも満たしていない残り時間の処理
 						break;

@@ -3,7 +3,7 @@ using Xunit;
 public class BootTests
 {
 	[Fact]
-	public void FirstStartShowsTheGuideWithTheOtherScreensHiddenAndTheNextStartTheTitle()
+	public void FirstStartShowsTheGuideWhoseEscapeLeadsToTheTitleAndTheNextStartTheTitle()
 	{
 		string dir;
 		using (var game = new GameSession())
@@ -12,8 +12,9 @@ public class BootTests
 			string output = game.Do("wait 10");
 			Assert.True(GameSession.Shows(output, "Texture/1200_bg"));
 			Assert.False(GameSession.Shows(output, "Texture/0500_bg"));
-			Assert.False(GameSession.Screen(output).Contains("Texture/0200_bg"));
+			Assert.DoesNotContain("Texture/0200_bg", GameSession.Screen(output));
 			Assert.False(GameSession.Shows(output, "Texture/1000_bg"));
+			Assert.True(GameSession.Shows(game.Do("key escape\nwait 3"), "Texture/1000_bg"));
 		}
 		using (var game = new GameSession(dir))
 		{
@@ -21,5 +22,21 @@ public class BootTests
 			Assert.True(GameSession.Shows(output, "Texture/1000_bg"));
 			Assert.False(GameSession.Shows(output, "Texture/1200_bg"));
 		}
+	}
+}
+
+public class SaveTests
+{
+	[Fact]
+	public void PlaysTheirDueTimeAndSettingsSurviveARestart()
+	{
+		using var game = new GameSession();
+		game.ToTitle();
+		game.Do("tap 80 110\nwait 2\ntap 135 405\nwait 1\nkey escape\nwait 3\ntap 240 500\nwait 5");
+		using var restart = new GameSession(game.Dir);
+		string title = restart.Do("wait 5");
+		Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(GameSession.Screen(title), "Texture/1000_life1_ at").Count);
+		Assert.Equal(4, GameSession.Number(title, "Texture/Number/time/") / 100);
+		Assert.DoesNotContain("[audio] play", title);
 	}
 }

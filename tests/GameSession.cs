@@ -58,6 +58,10 @@ sealed class GameSession : IDisposable
 
 	public static bool Shows(string output, string texture) => Screen(output).Contains(" " + texture + " at ");
 
+	/// <summary>The number a label shows, read from its digit textures left to right.</summary>
+	public static int Number(string output, string digits) => int.Parse(string.Concat(
+		Regex.Matches(Screen(output), Regex.Escape(digits) + @"(\d) at ([\d.]+),").OrderBy(m => float.Parse(m.Groups[2].Value)).Select(m => m.Groups[1].Value)));
+
 	/// <summary>The card of the round in play, read from the character on screen.</summary>
 	public static int Card(string output) => int.Parse(Regex.Match(Screen(output), @"plane Plane Texture/Enemy/(\d+) at 240,398").Groups[1].Value);
 
