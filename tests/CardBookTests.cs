@@ -22,6 +22,7 @@ public class CardBookTests
 		Assert.Equal(14, GameSession.Number(book, "Texture/Number/0200_page/"));
 		Assert.Equal(13013, GameSession.Number(book, "Texture/Number/0200_comp/"));
 		Assert.Equal(1, NewMarks(book));
+		Assert.DoesNotContain("viewCard", game.Do("tap 86 565\nwait 2"));
 
 		Assert.Equal(44, GameSession.Number(game.Do("tap 160 150\nwait 2"), "Texture/Number/0200_page/"));
 		Assert.Equal(14, GameSession.Number(game.Do("tap 320 150\nwait 2"), "Texture/Number/0200_page/"));

@@ -28,9 +28,32 @@ public class GameTests
 			{
 				Assert.DoesNotContain("slash", game.Do("swipe 200 400 250 420\nwait 5"));
 			}
-			output = game.Round(round == 3 ? Bad : GameSession.SwipeAlong(card));
-			Assert.Contains(round == 3 ? "[audio] play Sound_org/bad" : "[audio] play Sound_org/perfect", output);
-			Assert.Equal(round != 3, output.Contains("[device] vibrate"));
+			string played;
+			if (round == 1)
+			{
+				// The percent counts up, the model line fades in, then the band's animation plays.
+				string counting = game.Do(GameSession.SwipeAlong(card) + "\nwait 10");
+				Assert.InRange(GameSession.Number(counting, "Texture/Number/1100percent/"), 1, 99);
+				string line = game.Do("wait 9");
+				Assert.Contains("plane Plane Texture/1100_flick_line_pink_center at", line);
+				string animation = game.Do("wait 10");
+				Assert.Contains("plane Plane Texture/1100_anime_perfect", animation);
+				output = game.Do("wait 150");
+				played = counting + line + animation + output;
+			}
+			else if (round == 3)
+			{
+				string animation = game.Do(Bad + "\nwait 25");
+				Assert.Contains("plane Plane Texture/1100_anime_bad at", animation);
+				output = game.Do("wait 150");
+				played = animation + output;
+			}
+			else
+			{
+				output = played = game.Round(GameSession.SwipeAlong(card));
+			}
+			Assert.Contains(round == 3 ? "[audio] play Sound_org/bad" : "[audio] play Sound_org/perfect", played);
+			Assert.Equal(round != 3, played.Contains("[device] vibrate"));
 			if (round < 10)
 			{
 				scores.Add(Score(output));
