@@ -2,9 +2,9 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// A GUITexture button. It shows the pressed texture while a press that began on it is held, and
-/// raises OnClick when that press is released on it. A click plays Sound OK, or CANCEL for a
-/// button made with isCancel.
+/// A GUITexture button. It raises OnClick on the press that begins on it, so that the release lands
+/// on the screen that follows, and shows the pressed texture while that press is held. A click plays
+/// Sound OK, or CANCEL for a button made with isCancel.
 /// </summary>
 public class Button : TextureController
 {
@@ -28,16 +28,13 @@ public class Button : TextureController
 		if (Input.GetMouseButtonDown(0) && base.IsHit())
 		{
 			this.isPressed = true;
+			this.Click();
 			base.Change(this.PressedTexture);
 		}
 		if (Input.GetMouseButtonUp(0) && this.isPressed)
 		{
 			this.isPressed = false;
 			base.Change(this.DefaultTexture);
-			if (base.IsHit())
-			{
-				this.Click();
-			}
 		}
 	}
 

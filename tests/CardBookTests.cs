@@ -22,14 +22,6 @@ public class CardBookTests
 		Assert.Equal(14, GameSession.Number(book, "Texture/Number/0200_page/"));
 		Assert.Equal(13013, GameSession.Number(book, "Texture/Number/0200_comp/"));
 		Assert.Equal(1, NewMarks(book));
-		Assert.DoesNotContain("viewCard", game.Do("tap 86 565\nwait 2"));
-
-		Assert.Equal(44, GameSession.Number(game.Do("tap 160 150\nwait 2"), "Texture/Number/0200_page/"));
-		Assert.Equal(14, GameSession.Number(game.Do("tap 320 150\nwait 2"), "Texture/Number/0200_page/"));
-		string second = game.Do("swipe 400 400 200 400\nwait 2");
-		Assert.Equal(24, GameSession.Number(second, "Texture/Number/0200_page/"));
-		Assert.Equal(1, NewMarks(second));
-		Assert.Equal(14, GameSession.Number(game.Do("swipe 200 400 400 400\nwait 2"), "Texture/Number/0200_page/"));
 
 		string card = game.Do("tap 86 565\nwait 2");
 		Assert.Contains("texture viewCard Texture/Enemy/000 at", card);
@@ -39,8 +31,15 @@ public class CardBookTests
 		Assert.Contains("[audio] play Sound_org/cancel", closed);
 		Assert.DoesNotContain("viewCard", GameSession.Screen(closed));
 
+		Assert.Equal(44, GameSession.Number(game.Do("tap 160 150\nwait 2"), "Texture/Number/0200_page/"));
+		Assert.Equal(14, GameSession.Number(game.Do("tap 320 150\nwait 2"), "Texture/Number/0200_page/"));
 		Assert.True(GameSession.Shows(game.Do("tap 240 100\nwait 3"), "Texture/1000_bg"));
+
 		game.Do("tap 400 110\nwait 3");
+		string second = game.Do("swipe 400 400 200 400\nwait 2");
+		Assert.Equal(24, GameSession.Number(second, "Texture/Number/0200_page/"));
+		Assert.Equal(1, NewMarks(second));
+		Assert.Equal(14, GameSession.Number(game.Do("swipe 200 400 400 400\nwait 2"), "Texture/Number/0200_page/"));
 		Assert.True(GameSession.Shows(game.Do("key escape\nwait 3"), "Texture/1000_bg"));
 	}
 }

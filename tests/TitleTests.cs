@@ -30,8 +30,7 @@ public class TitleTests
 		using var game = new GameSession();
 		game.ToTitle();
 		Assert.DoesNotContain("bgm/play", game.Do("tap 150 110\nwait 2"));
-		Assert.False(GameSession.Shows(game.Do("swipe 80 110 150 110\nwait 2"), "Texture/0500_bg"));
-		Assert.True(GameSession.Shows(game.Do("tap 80 110\nwait 2"), "Texture/0500_bg"));
+		Assert.True(GameSession.Shows(game.Do("swipe 80 110 150 110\nwait 2"), "Texture/0500_bg"));
 		Assert.Contains("openImobileAd(", game.Do("tap 240 120\nwait 2"));
 		Assert.Contains("ScoreCenter.getInstance.show(", game.Do("tap 240 110\nwait 2"));
 		Assert.Contains("plane Plane Texture/0200_bg at 240,360", game.Do("tap 400 110\nwait 2"));
