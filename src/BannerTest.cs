@@ -44,12 +44,14 @@ public class BannerTest : MonoBehaviour {
 	// Use this for initialization
 	void Start ()
 	{
-		AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		this.activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+		if(Application.platform != RuntimePlatform.WindowsEditor){
+			AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+			this.activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 
-		// ライブラリ
-		this.imobilePlugin = new AndroidJavaClass("jp.co.lanvivia.Imobile");
-		this.imobilePlugin.CallStatic("initImobileAd", this.activity);
+			// ライブラリ
+			this.imobilePlugin = new AndroidJavaClass("jp.co.lanvivia.Imobile");
+			this.imobilePlugin.CallStatic("initImobileAd", this.activity);
+		}
 		this.isOpenImobileAd = false;
 
 	}

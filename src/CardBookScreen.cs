@@ -82,8 +82,7 @@ public class CardBookScreen : MonoBehaviour {
 			ReleaseNumbers();
 		}
 
-		// Subscribes UnLoad again to the next scene-load event; each call adds one more handler.
-		gameContext.SceneLoadComplete += () => {this.UnLoad();} ;
+		gameContext.SceneLoadComplete -= UnLoad;
 
 		downMousePosition = startMousePosition;
 		startClick = false;

@@ -74,8 +74,7 @@ public class CreditScreen : MonoBehaviour {
 		Vector3 setPosition = new Vector3 (10f, 0f, 0f);
 		transform.position = setPosition;
 		
-		// Each Unload adds one more Unload handler to SceneLoadComplete.
-		gameContext.SceneLoadComplete += () => {this.Unload();} ;
+		gameContext.SceneLoadComplete -= Unload;
 		
 		isView = false;
 	}
@@ -112,7 +111,7 @@ public class CreditScreen : MonoBehaviour {
 			// which the loaded screen raises once it is ready.
 			Application.LoadLevelAdditive ("SettingScreen");
 			
-			gameContext.SceneLoadComplete += () => {this.Unload();} ;
+			gameContext.SceneLoadComplete += Unload;
 			
 		}
 	}

@@ -528,9 +528,7 @@ public class GamePlayScreen : MonoBehaviour
 			DrawComboCountAnimation();
 		}
 
-		this.gameContext.SceneLoadComplete -= delegate {
-			Unload ();
-		};
+		this.gameContext.SceneLoadComplete -= Unload;
 
 		if(this.animationPlane.IsVisible()){
 			this.animationPlane.SetVisibility(false);
@@ -819,9 +817,7 @@ public class GamePlayScreen : MonoBehaviour
 					this.Unload ();
 				} else {
 					Application.LoadLevelAdditive ("ResultPointScreen");
-					this.gameContext.SceneLoadComplete += delegate {
-						Unload();
-					};
+					this.gameContext.SceneLoadComplete += Unload;
 				}
 			} else {
 				GameObject obj = GameObject.Find ("ResultCardScreen");
@@ -831,9 +827,7 @@ public class GamePlayScreen : MonoBehaviour
 					this.Unload ();
 				} else {
 					Application.LoadLevelAdditive ("ResultCardScreen");
-					this.gameContext.SceneLoadComplete += delegate {
-						Unload();
-					};
+					this.gameContext.SceneLoadComplete += Unload;
 				}
 			}
 			break;
@@ -1002,9 +996,7 @@ public class GamePlayScreen : MonoBehaviour
 			this.Unload ();
 		} else {
 			Application.LoadLevelAdditive ("SettingScreen");
-			this.gameContext.SceneLoadComplete += delegate {
-				Unload();
-			};
+			this.gameContext.SceneLoadComplete += Unload;
 		}
 	}
 
@@ -1020,9 +1012,7 @@ public class GamePlayScreen : MonoBehaviour
 			this.Unload ();
 		} else {
 			Application.LoadLevelAdditive ("GamePlayDialogScreen");
-			this.gameContext.SceneLoadComplete += delegate {
-				Unload();
-			};
+			this.gameContext.SceneLoadComplete += Unload;
 		}
 	}
 
@@ -1760,7 +1750,7 @@ public class GamePlayScreen : MonoBehaviour
 			texture = Resources.Load ("Texture/1100_anime_great_hosi") as Texture2D;
 			this.animationEffectPlane.SetTexture (texture);
 			this.animationEffectPlane.SetSize(150f,150f);
-			this.animationEffectPlane.SetPoint(new Vector3 (800f, 450f, this.animationEffectPlane.GetPoint ().z));
+			this.animationEffectPlane.SetPoint(new Vector3 (80f, 450f, this.animationEffectPlane.GetPoint ().z));
 			this.animationEffectPlane.SetColor(new Color(1.0f,1.0f,1.0f,0.3f));
 		} else if (this.animeFrame == 16 || this.animeFrame == 24) {
 			texture = Resources.Load ("Texture/1100_anime_great_hosi") as Texture2D;
@@ -1932,7 +1922,7 @@ public class GamePlayScreen : MonoBehaviour
 			angle = -45f;
 		}else if( angle >= 105 && angle <170 ){
 			angle = 00f;
-		}else if( angle >= 180 ){
+		}else if( angle >= 170 ){
 			angle = 45f;
 		}
 		angle += 135f;

@@ -103,6 +103,10 @@ public class GameStartScreen : MonoBehaviour {
 		
 		isView = true;
 
+		// A dialog left open when this screen was left is closed, so the one built below replaces it.
+		if (isViewGameOver) {
+			DestroyGameOverObjects ();
+		}
 		isViewGameOver = false;
 		StartCoroutine (CreateGameOverObject ());
 		
@@ -151,10 +155,7 @@ public class GameStartScreen : MonoBehaviour {
 			}
 		}
 		
-		// Adds a handler each time; Unload runs again whenever a later scene load completes.
-		gameContext.SceneLoadComplete += () => {
-			Unload();
-		};
+		gameContext.SceneLoadComplete -= Unload;
 		
 		TimeRelease ();
 	}
@@ -253,9 +254,7 @@ public class GameStartScreen : MonoBehaviour {
 			} else {
 				Application.LoadLevelAdditive ("GamePlayScreen");
 				
-				gameContext.SceneLoadComplete += () => {
-					Unload ();
-				};
+				gameContext.SceneLoadComplete += Unload;
 			}
 		} else {
 			if(!isViewGameOver) {
@@ -281,9 +280,7 @@ public class GameStartScreen : MonoBehaviour {
 		} else {
 			Application.LoadLevelAdditive ("SettingScreen");
 			
-			gameContext.SceneLoadComplete += () => {
-				Unload ();
-			};
+			gameContext.SceneLoadComplete += Unload;
 			gameContext.Debug.Log ("@@@ setting 1 @@@");
 		}
 	}
@@ -303,9 +300,7 @@ public class GameStartScreen : MonoBehaviour {
 		} else {
 			Application.LoadLevelAdditive ("CardBookScreen");
 			
-			gameContext.SceneLoadComplete += () => {
-				Unload ();
-			};
+			gameContext.SceneLoadComplete += Unload;
 		}
 	}
 
@@ -590,8 +585,9 @@ public class GameStartScreen : MonoBehaviour {
 			gameContext.Debug.Log("###  FinishDownloadImage ###");
 			UnityEngine.Debug.Log("##### WWW" + www.text);
 			// The response is read as XML; only the text of the imgurl and lnkurl elements is
-			// kept, and if an element appears more than once the last one wins.
-			if(www.text != null) {
+			// kept, and if an element appears more than once the last one wins. A failed request
+			// gives empty text, which is not read.
+			if(!string.IsNullOrEmpty(www.text)) {
 				using(MemoryStream ms = new MemoryStream(www.bytes))
 				{
 					XmlReader reader=XmlReader.Create(ms);

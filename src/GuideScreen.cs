@@ -56,7 +56,7 @@ public class GuideScreen : MonoBehaviour {
         GameObject gameStartScreen = GameObject.Find ("GameStartScreen");
         if(gameStartScreen != null)
         {
-            gameStartScreen.GetComponent<SettingScreen>().Unload();
+            gameStartScreen.GetComponent<GameStartScreen>().Unload();
         }
 
         // This runs the handlers waiting on SceneLoadComplete, such as the Unload that another
@@ -68,11 +68,12 @@ public class GuideScreen : MonoBehaviour {
     }
 
     /// <summary>
-    /// Shows an instance that is already loaded. Textures are rebuilt because Unload releases them.
-    /// Buttons are not rebuilt here.
+    /// Shows an instance that is already loaded. Buttons and textures are rebuilt because Unload
+    /// releases them.
     /// </summary>
     public void Load()
     {
+        InitButton();
         InitTexture();
         transform.position = Vector3.zero;
         isView = true;
@@ -94,11 +95,7 @@ public class GuideScreen : MonoBehaviour {
         // The screen is moved off-screen rather than destroyed, so Load can show it again.
         transform.position = new Vector3(10, 0, 0);
         isView = false;
-        // Each call that gets past the isView check adds one more handler. That handler runs
-        // Unload again after the next scene load completes.
-        gameContext.SceneLoadComplete += delegate {
-            Unload();
-        };
+        gameContext.SceneLoadComplete -= Unload;
     }
 
     void Update()
@@ -139,9 +136,7 @@ public class GuideScreen : MonoBehaviour {
             Unload();
         } else {
             Application.LoadLevelAdditive ("GameStartScreen");
-            gameContext.SceneLoadComplete += delegate {
-                Unload();
-            }; 
+            gameContext.SceneLoadComplete += Unload;
         }
     }
 

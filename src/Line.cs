@@ -2,8 +2,8 @@ using UnityEngine;
 using System;
 
 /// <summary>
-/// Builds share text and opens the chat app through an Android VIEW intent. In the Windows editor
-/// nothing happens.
+/// Builds share text and opens the chat app through an Android VIEW intent. Off Android nothing
+/// happens.
 /// </summary>
 public static class Line
 {
@@ -13,8 +13,8 @@ public static class Line
 
     private static void Post(string message)
     {
-        // Only the Windows editor is skipped. Every other platform attempts the Android calls.
-        if (Application.platform != RuntimePlatform.WindowsEditor)
+        // Only Android attempts the Android calls; they fail on every other platform.
+        if (Application.platform == RuntimePlatform.Android)
         {
             try
             {
@@ -23,16 +23,20 @@ public static class Line
 
                 AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
                 AndroidJavaObject uriObject = null;
-                // The message is appended to the URI as it is, without encoding.
-                uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "line://msg/text/" + message);
+                // The message is percent-encoded, so its newline, spaces and URL stay in the text.
+                uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "line://msg/text/" + Uri.EscapeDataString(message));
 
                 AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent", "android.intent.action.VIEW");
-                intentObject.Call<AndroidJavaObject>("setData", uriObject);
+                intentObject.Call<AndroidJavaObject>("setData", uriObject).Dispose();
 
                 currentActivity.Call("startActivity", intentObject);
                 if (intentObject != null)
                 {
                     intentObject.Dispose();
+                }
+                if (uriObject != null)
+                {
+                    uriObject.Dispose();
                 }
                 if (uriClass != null)
                 {
@@ -56,15 +60,20 @@ public static class Line
                 AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 
                 AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
+                AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "market://details?id=jp.naver.line.android");
 
                 AndroidJavaObject myIntent = new AndroidJavaObject("android.content.Intent",
                                 "android.intent.action.VIEW", 
-                                uriClass.CallStatic<AndroidJavaObject>("parse", "market://details?id=jp.naver.line.android"));
+                                uriObject);
 
                 currentActivity.Call("startActivity", myIntent);
                 if (myIntent != null)
                 {
                     myIntent.Dispose();
+                }
+                if (uriObject != null)
+                {
+                    uriObject.Dispose();
                 }
                 if (uriClass != null)
                 {

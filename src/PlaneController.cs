@@ -23,8 +23,7 @@ public class PlaneController : MonoBehaviour {
 		//parentにする
 		plane.transform.parent = parent.transform;
 		MeshRenderer r = plane.GetComponent<MeshRenderer>();
-		r.materials=new Material[1];
-		r.materials[0] = new Material(Shader.Find("Diffuse"));
+		r.materials=new Material[] { new Material(Shader.Find("Diffuse")) };
 		if(defaultShaderPath != null){
 			r.materials[0].shader = Resources.Load(defaultShaderPath) as Shader;
 			if(defaultShaderPath == "Shader/SilPlusBack"){
@@ -46,7 +45,7 @@ public class PlaneController : MonoBehaviour {
 		if(defaultTexturePath != null){
 			// A Unity plane mesh is 10 units across, so dividing the texture size by 10 gives one
 			// unit per pixel; a 100x50 texture gives scale (10, 1, 5).
-			plane.transform.localScale = new Vector3(r.materials[0].mainTexture.width/10,1,r.materials[0].mainTexture.height/10);
+			plane.transform.localScale = new Vector3(r.materials[0].mainTexture.width/10f,1,r.materials[0].mainTexture.height/10f);
 		}
 		// Touch rect is centred on the base point in 480x720 layout space and sized from the
 		// scale, so it only matches the texture when a texture path was given.

@@ -57,6 +57,7 @@ public class QuitScreen : MonoBehaviour
 				// ゲームプレイダイアログ
 				g = GameObject.Find ("GamePlayDialogScreen");
 				if (g != null) {
+						Destroy (g);
 				}
 				// カードリザルト
 				g = GameObject.Find ("ResultCardScreen");

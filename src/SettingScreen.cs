@@ -59,6 +59,8 @@ public class SettingScreen : MonoBehaviour
 		this.gameContext.Debug.Log("### StartSettingScene ###");
 		this.LoadSettingFlags();
 		this.gameContext.Debug.Log("### SettingLoaded ###");
+		this.InitButton();
+		this.InitTexture();
 		// The icon update handler is attached before the first InitAdIcon, so an update that
 		// arrives after this point refreshes the icons placed below.
 		this.bannerTest.UpdateIcon += new Action(this.UpdateAdIcon);
@@ -122,10 +124,7 @@ public class SettingScreen : MonoBehaviour
 			this.AdIcon[i] = null;
 		}
 		this.isView = false;
-		this.gameContext.SceneLoadComplete += delegate
-		{
-			this.Unload();
-		};
+		this.gameContext.SceneLoadComplete -= new Action(this.Unload);
 	}
 
 	/// <summary>
@@ -292,10 +291,7 @@ public class SettingScreen : MonoBehaviour
 		else
 		{
 			Application.LoadLevelAdditive("CreditScreen");
-			this.gameContext.SceneLoadComplete += delegate
-			{
-				this.Unload();
-			};
+			this.gameContext.SceneLoadComplete += new Action(this.Unload);
 		}
 	}
 
@@ -346,7 +342,8 @@ public class SettingScreen : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Calls a plugin to launch another app, passing the current activity.
+	/// Calls a plugin to launch another app, passing the current activity. The Java references are
+	/// then disposed.
 	/// </summary>
 	private void OnClick7()
 	{
@@ -354,11 +351,15 @@ public class SettingScreen : MonoBehaviour
 		{
 			AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-			new AndroidJavaClass("com.hoge.callactivity.Plugin").CallStatic("launchActivity", new object[]
+			AndroidJavaClass plugin = new AndroidJavaClass("com.hoge.callactivity.Plugin");
+			plugin.CallStatic("launchActivity", new object[]
 			{
 				"com.hoge.callactivity",
 				activity
 			});
+			plugin.Dispose();
+			activity.Dispose();
+			unityPlayer.Dispose();
 		}
 	}
 
@@ -379,10 +380,7 @@ public class SettingScreen : MonoBehaviour
 			else
 			{
 				Application.LoadLevelAdditive("GameStartScreen");
-				this.gameContext.SceneLoadComplete += delegate
-				{
-					this.Unload();
-				};
+				this.gameContext.SceneLoadComplete += new Action(this.Unload);
 			}
 		}
 		else
@@ -396,10 +394,7 @@ public class SettingScreen : MonoBehaviour
 			else
 			{
 				Application.LoadLevelAdditive("GamePlayScreen");
-				this.gameContext.SceneLoadComplete += delegate
-				{
-					this.Unload();
-				};
+				this.gameContext.SceneLoadComplete += new Action(this.Unload);
 			}
 		}
 	}

@@ -23,7 +23,10 @@ public class TextureController : MonoBehaviour
 		base.gameObject.transform.position = setPoint;
 		// The hit area comes from the texture's own pixel size, scaled by GetResizeRect.
 		base.gameObject.guiTexture.pixelInset = this.gameContext.GetResizeRect((float)texture2D.width, (float)texture2D.height);
-		base.gameObject.transform.parent = base.transform;
+		// The point is kept relative to the parent, so a screen parked off view by Unload takes its
+		// controls along and a Load that builds them before moving back shows them in place.
+		base.gameObject.transform.parent = parent.transform;
+		base.gameObject.transform.localPosition = setPoint;
 		// A zero x and y scale makes the GUITexture draw at its pixelInset size only.
 		base.gameObject.transform.localScale = new Vector3(0f, 0f, 1f);
 	}
@@ -36,7 +39,8 @@ public class TextureController : MonoBehaviour
 		this.DefaultTexture = texture;
 		base.gameObject.transform.position = setPoint;
 		base.gameObject.guiTexture.pixelInset = this.gameContext.GetResizeRect((float)texture.width, (float)texture.height);
-		base.gameObject.transform.parent = base.transform;
+		base.gameObject.transform.parent = parent.transform;
+		base.gameObject.transform.localPosition = setPoint;
 		base.gameObject.transform.localScale = new Vector3(0f, 0f, 1f);
 	}
 

@@ -47,6 +47,8 @@ public static class Twitter
 								0
 							});
 							toast.Call("show", new object[0]);
+							toast.Dispose();
+							toastClass.Dispose();
 						}
 						else
 						{
@@ -58,10 +60,13 @@ public static class Twitter
 								0
 							});
 							toast2.Call("show", new object[0]);
+							toast2.Dispose();
+							toastClass2.Dispose();
 						}
 					})
 				});
 			}
+			plugin.Dispose();
 		}
 	}
 

@@ -183,7 +183,7 @@ namespace UnityEngine
 
 	public class Transform : Component
 	{
-		private Vector3 localPosition;
+		public Vector3 localPosition;
 		private Transform parentTransform;
 		internal readonly List<Transform> children = new List<Transform>();
 		public Vector3 localScale = new Vector3(1f, 1f, 1f);

@@ -67,8 +67,14 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		/// <summary>Kept as assigned, so an element set through it stays.</summary>
-		public Material[] materials = new Material[0];
+		private Material[] items = new Material[0];
+
+		/// <summary>A copy each way, as the engine gives it, so an element set through it is lost.</summary>
+		public Material[] materials
+		{
+			get { return (Material[])items.Clone(); }
+			set { items = (Material[])value.Clone(); }
+		}
 
 		public Material material { get { return materials[0]; } }
 	}

@@ -18,6 +18,7 @@ public class QuitTests
 		Assert.DoesNotContain("moveTaskToBack", quit);
 		Assert.DoesNotContain("Texture/Number/time/", GameSession.Screen(quit));
 		Assert.DoesNotContain("quitDialog", GameSession.Screen(quit));
+		Assert.False(GameSession.Shows(quit, "Texture/1000_bg"));
 		foreach (string name in new[] { "GameContext", "Sound", "AdIcon", "GameStartScreen", "SettingScreen", "CardBookScreen" })
 		{
 			Assert.Contains("[player] no object " + name, game.Do("message " + name + " Load"));
