@@ -54,7 +54,9 @@ public class TitleTests
 		Assert.Contains("texture texture1 image 10x10 at 240,390 size 400x291", dialog);
 
 		// Settings hide the dialog with the title; coming back builds it once, in place of the old one.
-		Assert.DoesNotContain("Texture/adDialog", GameSession.Screen(game.Do("tap 80 110\nwait 3")));
+		string settings = GameSession.Screen(game.Do("tap 80 110\nwait 3"));
+		Assert.DoesNotContain("Texture/adDialog", settings);
+		Assert.DoesNotContain("image 10x10", settings);
 		string back = game.Do("tap 240 120\nwait 3");
 		Assert.Single(Regex.Matches(GameSession.Screen(back), "Texture/adDialog at"));
 		Assert.Single(Regex.Matches(GameSession.Screen(back), "image 10x10 at"));
