@@ -76,7 +76,7 @@ namespace UnityEngine
 			set { items = (Material[])value.Clone(); }
 		}
 
-		public Material material { get { return materials[0]; } }
+		public Material material { get { return items[0]; } }
 	}
 
 	public class MeshRenderer : Renderer
