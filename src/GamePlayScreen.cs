@@ -237,12 +237,12 @@ public class GamePlayScreen : MonoBehaviour
 			this.percentNumberLabel.transform.parent=this.gameObject.transform;
 
 			this.animationPlane = new PlaneController ();
-			this.animationPlane.Init (null, "Shader/MyTransparentDiffuse", new Vector3 (0f, 0f, 100f), base.gameObject, false);
+			this.animationPlane.Init (null, "Shader/MyTransparentDiffuse", new Vector3 (0f, 0f, GameLayer.Anime), base.gameObject, false);
 			this.animationPlane.SetSize (350f, 150f);
 			this.animationPlane.SetVisibility (false);
 
 			this.animationEffectPlane = new PlaneController ();
-			this.animationEffectPlane.Init (null, "Shader/MyTransparentDiffuse", new Vector3 (0f, 0f, 100f), base.gameObject, false);
+			this.animationEffectPlane.Init (null, "Shader/MyTransparentDiffuse", new Vector3 (0f, 0f, GameLayer.Anime), base.gameObject, false);
 			this.animationEffectPlane.SetSize (350f, 150f);
 			this.animationEffectPlane.SetVisibility (false);
 
@@ -259,30 +259,30 @@ public class GamePlayScreen : MonoBehaviour
 			this.percentNumberLabel.transform.parent=this.gameObject.transform;
 
 			this.animationPlane = new PlaneController ();
-			this.animationPlane.Init (null, "Shader/MyTransparentDiffuse", new Vector3 (0f, 0f, 100f), base.gameObject, false);
+			this.animationPlane.Init (null, "Shader/MyTransparentDiffuse", new Vector3 (0f, 0f, GameLayer.Anime), base.gameObject, false);
 			this.animationPlane.SetSize (350f, 150f);
 			this.animationPlane.SetVisibility (false);
 			this.animationEffectPlane = new PlaneController ();
-			this.animationEffectPlane.Init (null, "Shader/MyTransparentDiffuse", new Vector3 (0f, 0f, 100f), base.gameObject, false);
+			this.animationEffectPlane.Init (null, "Shader/MyTransparentDiffuse", new Vector3 (0f, 0f, GameLayer.Anime), base.gameObject, false);
 			this.animationEffectPlane.SetSize (350f, 150f);
 			this.animationEffectPlane.SetVisibility (false);
 
 		}
 
 		this.enemyPerfectLinePlane = new PlaneController();
-		this.enemyPerfectLinePlane.Init(null,"Shader/MyTransparentDiffuse",new Vector3(0f,0f,450f),base.gameObject,false);
+		this.enemyPerfectLinePlane.Init(null,"Shader/MyTransparentDiffuse",new Vector3(0f,0f,GameLayer.EnemyPerfectLine),base.gameObject,false);
 		this.enemyPerfectLinePlane.SetSize(0f,23f);
 		this.enemyPerfectLinePlane.SetTexture(Resources.Load("Texture/1100_flick_line_pink_center") as Texture2D);
 		this.enemyPerfectLinePlane.SetColor(new Color(1.0f,1.0f,1.0f,0f));
 
 		this.enemyPerfectLinePlaneLeft = new PlaneController();
-		this.enemyPerfectLinePlaneLeft.Init(null,"Shader/MyTransparentDiffuse",new Vector3(0f,0f,450f),base.gameObject,false);
+		this.enemyPerfectLinePlaneLeft.Init(null,"Shader/MyTransparentDiffuse",new Vector3(0f,0f,GameLayer.EnemyPerfectLine),base.gameObject,false);
 		this.enemyPerfectLinePlaneLeft.SetSize(0f,23f);
 		this.enemyPerfectLinePlaneLeft.SetTexture(Resources.Load("Texture/1100_flick_line_pink_left") as Texture2D);
 		this.enemyPerfectLinePlaneLeft.SetColor(new Color(1.0f,1.0f,1.0f,0f));
 
 		this.enemyPerfectLinePlaneRight = new PlaneController();
-		this.enemyPerfectLinePlaneRight.Init(null,"Shader/MyTransparentDiffuse",new Vector3(0f,0f,450f),base.gameObject,false);
+		this.enemyPerfectLinePlaneRight.Init(null,"Shader/MyTransparentDiffuse",new Vector3(0f,0f,GameLayer.EnemyPerfectLine),base.gameObject,false);
 		this.enemyPerfectLinePlaneRight.SetSize(0f,23f);
 		this.enemyPerfectLinePlaneRight.SetTexture(Resources.Load("Texture/1100_flick_line_pink_right") as Texture2D);
 		this.enemyPerfectLinePlaneRight.SetColor(new Color(1.0f,1.0f,1.0f,0f));
@@ -293,7 +293,7 @@ public class GamePlayScreen : MonoBehaviour
 		this.enemyPerfectLinePlaneRight.plane.transform.parent = this.enemyGirlMasterObject.transform;
 
 		this.playerLinePlane = new PlaneController();
-		this.playerLinePlane.Init(null,"Shader/MyTransparentDiffuse",new Vector3(0f,0f,400f),base.gameObject,false);
+		this.playerLinePlane.Init(null,"Shader/MyTransparentDiffuse",new Vector3(0f,0f,GameLayer.PlayerLine),base.gameObject,false);
 		this.playerLinePlane.SetSize(0f,23f);
 		this.playerLinePlane.SetTexture(Resources.Load("Texture/1100_flick_line_green_2") as Texture2D);
 		this.playerLinePlane.SetColor(new Color(1.0f,1.0f,1.0f,0f));
@@ -320,27 +320,27 @@ public class GamePlayScreen : MonoBehaviour
 		bt2.transform.parent=this.transform;
 
 		this.enemyGirlCharacterPlane = new PlaneController();
-		this.enemyGirlCharacterPlane.Init("Texture/background", "Shader/SilPlusBack", new Vector3(240f, 398f, 650f), base.gameObject, false);
+		this.enemyGirlCharacterPlane.Init("Texture/background", "Shader/SilPlusBack", new Vector3(240f, 398f, GameLayer.EnemyCharacter), base.gameObject, false);
 		this.enemyGirlCharacterPlane.SetSize(400f, 600f);
 		this.enemyGirlCharacterPlane.SetTexture(GetEnemyTexture(enemyId[roundCount - 1]));
 
 		this.enemyGirlbackGround = new PlaneController();
-		this.enemyGirlbackGround.Init ("Texture/1100_bg2", "Shader/BlendAlpha", new Vector3 (240f, 398f, 700f), base.gameObject, false);
+		this.enemyGirlbackGround.Init ("Texture/1100_bg2", "Shader/BlendAlpha", new Vector3 (240f, 398f, GameLayer.EnemyBlend), base.gameObject, false);
 		this.enemyGirlbackGround.SetSize(400f, 600f);
 
 		this.whiteOutAnimationPlane = new PlaneController ();
-		this.whiteOutAnimationPlane.Init (null, "Shader/MyTransparentDiffuse", new Vector3 (240f, 398f, 500f), base.gameObject, false);
+		this.whiteOutAnimationPlane.Init (null, "Shader/MyTransparentDiffuse", new Vector3 (240f, 398f, GameLayer.WhiteOut), base.gameObject, false);
 		this.whiteOutAnimationPlane.SetSize (400f, 600f);
 		this.whiteOutAnimationPlane.SetColor (new Color (1.0f, 1.0f, 1.0f, 0.0f));
 
 
 		this.comboCountAnimationPlane = new PlaneController();
-		this.comboCountAnimationPlane.Init(null,"Shader/MyTransparentDiffuse",new Vector3(240f,398f,300f),base.gameObject,false);
+		this.comboCountAnimationPlane.Init(null,"Shader/MyTransparentDiffuse",new Vector3(240f,398f,GameLayer.Combo),base.gameObject,false);
 		this.comboCountAnimationPlane.SetSize(97.5f,120f);
 		this.comboCountAnimationPlane.SetColor(new Color(1.0f,1.0f,1.0f,0f));
 
 		this.comboPlane = new PlaneController();
-		this.comboPlane.Init("Texture/1100_combo","Shader/MyTransparentDiffuse",new Vector3(240f + 50f,398f + 200f,350f),base.gameObject,false);
+		this.comboPlane.Init("Texture/1100_combo","Shader/MyTransparentDiffuse",new Vector3(240f + 50f,398f + 200f,GameLayer.ComboText),base.gameObject,false);
 		this.comboPlane.SetSize(317f,120f);
 		this.comboPlane.SetColor(new Color(1.0f,1.0f,1.0f,0f));
 
@@ -351,10 +351,10 @@ public class GamePlayScreen : MonoBehaviour
 		this.playerCursor.GetComponent<TextureController>().guiTexture.pixelInset=this.gameContext.GetResizeRect(48f,48f);
 		this.playerCursor.transform.parent= base.transform;
 		this.roundTogglePlane = new PlaneController();
-		this.roundTogglePlane.Init("Texture/1100_stage","Shader/MyUnlitTransparent",new Vector3(457f,584.5f,150f),base.gameObject,false);
+		this.roundTogglePlane.Init("Texture/1100_stage","Shader/MyUnlitTransparent",new Vector3(457f,584.5f,GameLayer.RoundLamp),base.gameObject,false);
 		this.roundTogglePlane.SetSize(35f,35f);
 		PlaneController balckBack = new PlaneController();
-		balckBack.Init("Texture/1100_bg","Shader/MyUnlitTransparent",new Vector3(240f,360f,250f),base.gameObject,false);
+		balckBack.Init("Texture/1100_bg","Shader/MyUnlitTransparent",new Vector3(240f,360f,GameLayer.Frame),base.gameObject,false);
 		balckBack.SetSize(480f,720f);
 		balckBack.SetColor(new Color(1.0f,1.0f,1.0f,0f));
 
@@ -585,30 +585,30 @@ public class GamePlayScreen : MonoBehaviour
 		if(this.comboAnimationFlame >= 1 && this.comboAnimationFlame <= 5){
 			this.comboCountAnimationPlane.SetTexture(Resources.Load("Texture/Number/1100_combo/"+ this.comboCount.ToString()) as Texture2D);
 			this.comboCountAnimationPlane.SetSize(160f,176f);
-			this.comboCountAnimationPlane.SetPoint(new Vector3(-210f + this.comboAnimationFlame * 40f ,595f,300f));
+			this.comboCountAnimationPlane.SetPoint(new Vector3(-210f + this.comboAnimationFlame * 40f ,595f,GameLayer.Combo));
 			this.comboCountAnimationPlane.SetColor(new Color(1.0f,1.0f,1.0f,1f));
 			this.comboPlane.SetColor(new Color(1.0f,1.0f,1.0f,0f));
 		}else if(this.comboAnimationFlame >= 6 && this.comboAnimationFlame <= 8){
 			this.comboCountAnimationPlane.SetTexture(Resources.Load("Texture/Number/1100_combo/"+ this.comboCount.ToString()) as Texture2D);
 			this.comboCountAnimationPlane.SetSize(160f + (40f * (this.comboAnimationFlame - 5))  ,176f + (44f * (this.comboAnimationFlame - 5)));
-			this.comboCountAnimationPlane.SetPoint(new Vector3(100f,595f,200f));
+			this.comboCountAnimationPlane.SetPoint(new Vector3(100f,595f,GameLayer.ComboBigSmall));
 			this.comboCountAnimationPlane.SetColor(new Color(1.0f,1.0f,1.0f,1f));
 			this.comboPlane.SetColor(new Color(1.0f,1.0f,1.0f,1f));
 		}else if(this.comboAnimationFlame > 9 && this.comboAnimationFlame < 11){
 			this.comboCountAnimationPlane.SetTexture(Resources.Load("Texture/Number/1100_combo/"+ this.comboCount.ToString()) as Texture2D);
 			this.comboCountAnimationPlane.SetSize(160f + (40f *(10 -  this.comboAnimationFlame))  ,176f + (44f *( 10 -  this.comboAnimationFlame)));
-			this.comboCountAnimationPlane.SetPoint(new Vector3(100f,595f,200f));
+			this.comboCountAnimationPlane.SetPoint(new Vector3(100f,595f,GameLayer.ComboBigSmall));
 			this.comboCountAnimationPlane.SetColor(new Color(1.0f,1.0f,1.0f,1f));
 			this.comboPlane.SetColor(new Color(1.0f,1.0f,1.0f,1f));
 		}else if(this.comboAnimationFlame >= 20 && this.comboAnimationFlame < 999){
-			this.comboCountAnimationPlane.SetPoint(new Vector3(100f ,595f,300f));
+			this.comboCountAnimationPlane.SetPoint(new Vector3(100f ,595f,GameLayer.Combo));
 			this.comboPlane.SetColor(new Color(1.0f,1.0f,1.0f,0f));
 			this.comboCountAnimationPlane.SetColor(new Color(1.0f,1.0f,1.0f,0f));
 			this.gameState = GameState.Next;
 		}else if(this.comboAnimationFlame == 999){
 			this.comboCountAnimationPlane.SetTexture(Resources.Load("Texture/Number/1100_combo/"+ this.comboCount.ToString()) as Texture2D);
 			this.comboCountAnimationPlane.SetSize(0f,0f);
-			this.comboCountAnimationPlane.SetPoint(new Vector3(240f ,575f,300f));
+			this.comboCountAnimationPlane.SetPoint(new Vector3(240f ,575f,GameLayer.Combo));
 			this.comboCountAnimationPlane.SetColor(new Color(1.0f,1.0f,1.0f,1f));
 		}
 		this.comboAnimationFlame++;
@@ -1049,7 +1049,7 @@ public class GamePlayScreen : MonoBehaviour
 			this.roundNumberLabel.GetComponent<NumberLabel>().Value = 10 - this.roundCount ;
 			// The marker moves down 31.6 units per round: y is 553.4 at round 1 and 269 at round
 			// 10.
-			this.roundTogglePlane.SetPoint(new Vector3(457f , 585f -(this.roundCount * 31.6f) ,150f));
+			this.roundTogglePlane.SetPoint(new Vector3(457f , 585f -(this.roundCount * 31.6f) ,GameLayer.RoundLamp));
 		}
 	}
 
@@ -1088,7 +1088,7 @@ public class GamePlayScreen : MonoBehaviour
 			x = x / Screen.width * 480f;
 			y = y / Screen.height * 720f;
 			this.playerLinePlane.SetEulerAngles(90f - (float)angle,270f,90f);
-			this.playerLinePlane.SetPoint(new Vector3(x,y,400f));
+			this.playerLinePlane.SetPoint(new Vector3(x,y,GameLayer.PlayerLine));
 			// The plane length is the swipe length scaled the same way. For example, a 540 px
 			// swipe on a 1080 px wide screen gives 240 layout units.
 			this.playerLinePlane.SetSize(length  / Screen.width * 480f, 23f);
@@ -1135,15 +1135,15 @@ public class GamePlayScreen : MonoBehaviour
 			// start of each round. Later calls only change the alpha.
 			if(isSetPosition == false){
 				this.enemyGirlMasterObject.transform.position = this.gameContext.GetSetPoint(0f,0f,0f);
-				this.enemyPerfectLinePlane.SetPoint(new Vector3(x,y,450f));
+				this.enemyPerfectLinePlane.SetPoint(new Vector3(x,y,GameLayer.EnemyPerfectLine));
 				// The middle piece is the full line minus two 73.6 caps (147.2). textB puts each
 				// cap centre half a cap beyond the middle piece. For example, a 480-unit line
 				// gives a 332.8 middle and textB = 166.4 + 36.8 = 203.2.
 				this.enemyPerfectLinePlane.SetSize(length  / Screen.width * 480f - (147.2f)  , 73.6f);
 				float textB = ((length  / Screen.width * 480f - (147.2f))/2f) + 36.8f;
-				this.enemyPerfectLinePlaneRight.SetPoint(new Vector3(x + textB ,y - 0.5f,450f));
+				this.enemyPerfectLinePlaneRight.SetPoint(new Vector3(x + textB ,y - 0.5f,GameLayer.EnemyPerfectLine));
 				this.enemyPerfectLinePlaneRight.SetSize(73.6f, 73.6f);
-				this.enemyPerfectLinePlaneLeft.SetPoint(new Vector3(x - textB ,y + 1f,450f));
+				this.enemyPerfectLinePlaneLeft.SetPoint(new Vector3(x - textB ,y + 1f,GameLayer.EnemyPerfectLine));
 				this.enemyPerfectLinePlaneLeft.SetSize(73.6f, 73.6f);
 
 				this.isSetPosition = true;
@@ -1165,7 +1165,7 @@ public class GamePlayScreen : MonoBehaviour
 				// The parent is then placed at the line midpoint, offset by half the 480x720
 				// layout, and rotated once. The rotation is cumulative, which is why
 				// InitEnemyPerfectLine zeroes the angles before the next round.
-				this.enemyGirlMasterObject.transform.position = new Vector3(x - 240 ,y - 360 ,450f);
+				this.enemyGirlMasterObject.transform.position = new Vector3(x - 240 ,y - 360 ,GameLayer.EnemyPerfectLine);
 				this.enemyGirlMasterObject.transform.Rotate(new Vector3(0f,0f,180f - (float)angle));
 			}
 			if ( isDraw ) {
@@ -1220,12 +1220,12 @@ public class GamePlayScreen : MonoBehaviour
 		y = y / Screen.height * 720f;
 		if(isSetPosition == false){
 			this.enemyGirlMasterObject.transform.position = this.gameContext.GetSetPoint(0f,0f,0f);
-			this.enemyPerfectLinePlane.SetPoint(new Vector3(x,y,450f));
+			this.enemyPerfectLinePlane.SetPoint(new Vector3(x,y,GameLayer.EnemyPerfectLine));
 			this.enemyPerfectLinePlane.SetSize(length  / Screen.width * 480f - (147.2f)  , 73.6f);
 			float textB = ((length  / Screen.width * 480f - (147.2f))/2f) + 36.8f;
-			this.enemyPerfectLinePlaneRight.SetPoint(new Vector3(x + textB ,y - 0.5f,450f));
+			this.enemyPerfectLinePlaneRight.SetPoint(new Vector3(x + textB ,y - 0.5f,GameLayer.EnemyPerfectLine));
 			this.enemyPerfectLinePlaneRight.SetSize(73.6f, 73.6f);
-			this.enemyPerfectLinePlaneLeft.SetPoint(new Vector3(x - textB ,y + 1f,450f));
+			this.enemyPerfectLinePlaneLeft.SetPoint(new Vector3(x - textB ,y + 1f,GameLayer.EnemyPerfectLine));
 			this.enemyPerfectLinePlaneLeft.SetSize(73.6f, 73.6f);
 			this.isSetPosition = true;
 			float posX = this.enemyPerfectLinePlane.plane.transform.position.x;
@@ -1240,7 +1240,7 @@ public class GamePlayScreen : MonoBehaviour
 			this.enemyPerfectLinePlaneRight.plane.transform.position = new Vector3(this.enemyPerfectLinePlaneRight.plane.transform.position.x - posX,
 				                                                                   this.enemyPerfectLinePlaneRight.plane.transform.position.y - posY ,
 				                                                                   this.enemyPerfectLinePlaneRight.plane.transform.position.z - posZ);
-			this.enemyGirlMasterObject.transform.position = new Vector3(x - 240 ,y - 360 ,450f);
+			this.enemyGirlMasterObject.transform.position = new Vector3(x - 240 ,y - 360 ,GameLayer.EnemyPerfectLine);
 			this.enemyGirlMasterObject.transform.Rotate(new Vector3(0f,0f,180f - (float)angle));
 		}
 		if(this.enemyLineAnimeFrame == 0){
@@ -1858,7 +1858,7 @@ public class GamePlayScreen : MonoBehaviour
 		this.yajirushiPlane = new PlaneController();
 		this.yajirushiPlane.Init("Texture/1100_yajirushi",
 		                         "Shader/MyUnlitTransparent",
-		                         new Vector3(374f,623f,575f),
+		                         new Vector3(374f,623f,GameLayer.Yajirushi),
 		                         base.gameObject,
 		                         false);
 		this.yajirushiPlane.SetSize(64f,79f);
@@ -1867,7 +1867,7 @@ public class GamePlayScreen : MonoBehaviour
 		this.yajirushiWakuPlane = new PlaneController();
 		this.yajirushiWakuPlane.Init("Texture/1100_yajirushi_waku",
 		                         "Shader/MyUnlitTransparent",
-		                         new Vector3(374f,630f,590f),
+		                         new Vector3(374f,630f,GameLayer.YajirushiWaku),
 		                         base.gameObject,
 		                         false);
 		this.yajirushiWakuPlane.SetSize(83f,94f);
@@ -1879,13 +1879,13 @@ public class GamePlayScreen : MonoBehaviour
 	/// depths.
 	/// </summary>
 	private void InVisibleYajirushi(){
-		this.yajirushiPlane.SetPoint(new Vector3(374f,623f,800f));
-		this.yajirushiWakuPlane.SetPoint(new Vector3(374f,630f,800f));
+		this.yajirushiPlane.SetPoint(new Vector3(374f,623f,GameLayer.YajirushiInVisible));
+		this.yajirushiWakuPlane.SetPoint(new Vector3(374f,630f,GameLayer.YajirushiInVisible));
 	}
 
 	private void VisibleYajirushi(){
-		this.yajirushiPlane.SetPoint(new Vector3(374f,623f,575f));
-		this.yajirushiWakuPlane.SetPoint(new Vector3(374f,630f,590f));
+		this.yajirushiPlane.SetPoint(new Vector3(374f,623f,GameLayer.Yajirushi));
+		this.yajirushiWakuPlane.SetPoint(new Vector3(374f,630f,GameLayer.YajirushiWaku));
 	}
 
 	/// <summary>
