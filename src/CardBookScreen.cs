@@ -325,7 +325,7 @@ public class CardBookScreen : MonoBehaviour {
 
 		PlaneController bgplane1 = new PlaneController ();
 		bgplane1.Init ("Texture/0200_bg", null, new Vector3 (240f, 360f, 400f), this.gameObject, false);
-		bgplane1.SetSize (480f, 720f);
+		bgplane1.SetSize (GameContext.BaseWidth, GameContext.BaseHeight);
 
 		cardTextures = new List<GameObject> ();
 		planes = new List<ClickPlaneController> ();
@@ -540,7 +540,7 @@ public class CardBookScreen : MonoBehaviour {
 
 			// Converts screen pixels to the 480x720 base layout before the hit test; this
 			// stretches each axis separately and ignores the letterbox offsets.
-			Vector3 point = new Vector3 (mousePosition.x / (float)Screen.width * 480f, mousePosition.y / (float)Screen.height * 720f, 0f);
+			Vector3 point = new Vector3 (mousePosition.x / (float)Screen.width * GameContext.BaseWidth, mousePosition.y / (float)Screen.height * GameContext.BaseHeight, 0f);
 			if (rect.Contains (new Vector2(point.x, point.y))) {
 				if(ClickFunc != null) ClickFunc (plane.GetComponent<MeshRenderer>().materials[0].mainTexture as Texture2D);
 				sound.Play(Sound.SoundName.OK);

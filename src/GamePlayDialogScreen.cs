@@ -120,7 +120,7 @@ public class GamePlayDialogScreen : MonoBehaviour
             bgTexture.AddComponent<TextureController>();
             bgTexture.GetComponent<TextureController>().Init("Texture/1100_dialog_bg",
                                                 gameContext.GetSetPoint(240.0f, 360.0f, -1.0f), gameObject);
-            bgTexture.GetComponent<TextureController>().guiTexture.pixelInset = gameContext.GetResizeRect(480.0f, 720.0f);
+            bgTexture.GetComponent<TextureController>().guiTexture.pixelInset = gameContext.GetResizeRect(GameContext.BaseWidth, GameContext.BaseHeight);
         }
     }
     void ReleaseTexture()

@@ -355,7 +355,7 @@ public class GamePlayScreen : MonoBehaviour
 		this.roundTogglePlane.SetSize(35f,35f);
 		PlaneController balckBack = new PlaneController();
 		balckBack.Init("Texture/1100_bg","Shader/MyUnlitTransparent",new Vector3(240f,360f,GameLayer.Frame),base.gameObject,false);
-		balckBack.SetSize(480f,720f);
+		balckBack.SetSize(GameContext.BaseWidth, GameContext.BaseHeight);
 		balckBack.SetColor(new Color(1.0f,1.0f,1.0f,0f));
 
 		this.gameContext.DoSceneLoadComplete ();
@@ -908,13 +908,13 @@ public class GamePlayScreen : MonoBehaviour
 		//スラッシュカーソル
 		if(this.onTouch){
 			// Converts mouse pixels into the 480x720 layout space used by GetSetPoint.
-			this.playerCursor.transform.position=this.gameContext.GetSetPoint(Input.mousePosition.x / Screen.width * 480f - ( Screen.width / 480f * 1f) ,Input.mousePosition.y / Screen.height * 720f,0.91f);
+			this.playerCursor.transform.position=this.gameContext.GetSetPoint(Input.mousePosition.x / Screen.width * GameContext.BaseWidth - ( Screen.width / (float)GameContext.BaseWidth) ,Input.mousePosition.y / Screen.height * GameContext.BaseHeight,0.91f);
 			this.playerCursor.GetComponent<TextureController>().guiTexture.pixelInset=this.gameContext.GetResizeRect(this.playerCursorWidth,this.playerCursorWidth);
 			this.endFlickPosition = Input.mousePosition;
 			this.DrawPlayerLineForPlane(true);
 		}else{
 			this.playerCursor.transform.position = this.gameContext.GetSetPoint(-999f , -999f , 0.9f);
-			this.playerCursor.GetComponent<TextureController>().guiTexture.pixelInset = this.gameContext.GetResizeRect(this.playerCursorWidth * (Screen.width / 480f) , this.playerCursorWidth * (Screen.width / 480f));
+			this.playerCursor.GetComponent<TextureController>().guiTexture.pixelInset = this.gameContext.GetResizeRect(this.playerCursorWidth * (Screen.width / (float)GameContext.BaseWidth) , this.playerCursorWidth * (Screen.width / (float)GameContext.BaseWidth));
 			this.DrawPlayerLineForPlane(false);
 		}
 
@@ -945,10 +945,10 @@ public class GamePlayScreen : MonoBehaviour
 			this.DrawPlayerLineForPlane(true);
 			this.gameState = GameState.Jurge;
 			if( isLineCreateDebug || isPerfectLineCheckFlag ){
-				int	x = (int)(this.startFlickPosition.x / Screen.width * 480f);
-				int	y = (int)(this.startFlickPosition.y / Screen.height * 720f);
-				int	ex = (int)(this.endFlickPosition.x / Screen.width * 480f);
-				int	ey = (int)(this.endFlickPosition.y / Screen.height * 720f);
+				int	x = (int)(this.startFlickPosition.x / Screen.width * GameContext.BaseWidth);
+				int	y = (int)(this.startFlickPosition.y / Screen.height * GameContext.BaseHeight);
+				int	ex = (int)(this.endFlickPosition.x / Screen.width * GameContext.BaseWidth);
+				int	ey = (int)(this.endFlickPosition.y / Screen.height * GameContext.BaseHeight);
 				this.gameContext.Debug.Log("#$#$#$# EnemyGudgeLineCreate {" + x + "f, " + y + "f, " + ex + "f," + ey + "f,}, //Enemy NO." +  enemyId[roundCount - 1]);
 			}
 			this.playerCursor.transform.position = this.gameContext.GetSetPoint(-999f , -999f , 0.9f);
@@ -1085,13 +1085,13 @@ public class GamePlayScreen : MonoBehaviour
 			//キャラクター座標を中心に
 			x = x - ((startFlickPosition.x - endFlickPosition.x) / 2f );
 			y = y - ((startFlickPosition.y - endFlickPosition.y) / 2f );
-			x = x / Screen.width * 480f;
-			y = y / Screen.height * 720f;
+			x = x / Screen.width * GameContext.BaseWidth;
+			y = y / Screen.height * GameContext.BaseHeight;
 			this.playerLinePlane.SetEulerAngles(90f - (float)angle,270f,90f);
 			this.playerLinePlane.SetPoint(new Vector3(x,y,GameLayer.PlayerLine));
 			// The plane length is the swipe length scaled the same way. For example, a 540 px
 			// swipe on a 1080 px wide screen gives 240 layout units.
-			this.playerLinePlane.SetSize(length  / Screen.width * 480f, 23f);
+			this.playerLinePlane.SetSize(length  / Screen.width * GameContext.BaseWidth, 23f);
 			if ( isDraw ) {
 				this.playerLinePlane.SetColor(new Color(1.0f,1.0f,1.0f,1f));
 			}else{
@@ -1128,8 +1128,8 @@ public class GamePlayScreen : MonoBehaviour
 			//キャラクター座標を中心に
 			x = x - ((stratPoint.x - endPoint.x) / 2f );
 			y = y - ((stratPoint.y - endPoint.y) / 2f );
-			x = x / Screen.width * 480f;
-			y = y / Screen.height * 720f;
+			x = x / Screen.width * GameContext.BaseWidth;
+			y = y / Screen.height * GameContext.BaseHeight;
 
 			// The layout is built once per round; InitEnemyPerfectLine clears isSetPosition at the
 			// start of each round. Later calls only change the alpha.
@@ -1139,8 +1139,8 @@ public class GamePlayScreen : MonoBehaviour
 				// The middle piece is the full line minus two 73.6 caps (147.2). textB puts each
 				// cap centre half a cap beyond the middle piece. For example, a 480-unit line
 				// gives a 332.8 middle and textB = 166.4 + 36.8 = 203.2.
-				this.enemyPerfectLinePlane.SetSize(length  / Screen.width * 480f - (147.2f)  , 73.6f);
-				float textB = ((length  / Screen.width * 480f - (147.2f))/2f) + 36.8f;
+				this.enemyPerfectLinePlane.SetSize(length  / Screen.width * GameContext.BaseWidth - (147.2f)  , 73.6f);
+				float textB = ((length  / Screen.width * GameContext.BaseWidth - (147.2f))/2f) + 36.8f;
 				this.enemyPerfectLinePlaneRight.SetPoint(new Vector3(x + textB ,y - 0.5f,GameLayer.EnemyPerfectLine));
 				this.enemyPerfectLinePlaneRight.SetSize(73.6f, 73.6f);
 				this.enemyPerfectLinePlaneLeft.SetPoint(new Vector3(x - textB ,y + 1f,GameLayer.EnemyPerfectLine));
@@ -1216,13 +1216,13 @@ public class GamePlayScreen : MonoBehaviour
 		//キャラクター座標を中心に
 		x = x - ((stratPoint.x - endPoint.x) / 2f );
 		y = y - ((stratPoint.y - endPoint.y) / 2f );
-		x = x / Screen.width * 480f;
-		y = y / Screen.height * 720f;
+		x = x / Screen.width * GameContext.BaseWidth;
+		y = y / Screen.height * GameContext.BaseHeight;
 		if(isSetPosition == false){
 			this.enemyGirlMasterObject.transform.position = this.gameContext.GetSetPoint(0f,0f,0f);
 			this.enemyPerfectLinePlane.SetPoint(new Vector3(x,y,GameLayer.EnemyPerfectLine));
-			this.enemyPerfectLinePlane.SetSize(length  / Screen.width * 480f - (147.2f)  , 73.6f);
-			float textB = ((length  / Screen.width * 480f - (147.2f))/2f) + 36.8f;
+			this.enemyPerfectLinePlane.SetSize(length  / Screen.width * GameContext.BaseWidth - (147.2f)  , 73.6f);
+			float textB = ((length  / Screen.width * GameContext.BaseWidth - (147.2f))/2f) + 36.8f;
 			this.enemyPerfectLinePlaneRight.SetPoint(new Vector3(x + textB ,y - 0.5f,GameLayer.EnemyPerfectLine));
 			this.enemyPerfectLinePlaneRight.SetSize(73.6f, 73.6f);
 			this.enemyPerfectLinePlaneLeft.SetPoint(new Vector3(x - textB ,y + 1f,GameLayer.EnemyPerfectLine));
@@ -1345,7 +1345,7 @@ public class GamePlayScreen : MonoBehaviour
 			this.lastTime = Environment.TickCount;
 			// 15 frames over the elapsed milliseconds, times 1000, gives frames per second. For
 			// example, 15 frames in 1000 ms gives 15.
-			int fps = (int)(15000f / (this.lastTime - nowTime));
+			int fps = (int)(Fps * 1000f / (this.lastTime - nowTime));
 			if(beforeFps != fps){
 				this.fpsLabel.GetComponent<NumberLabel>().Value = fps;
 			}

@@ -729,7 +729,7 @@ public class GameStartScreen : MonoBehaviour {
 			bgTexture = new GameObject ("backGround");
 			bgTexture.AddComponent<TextureController> ();
 			bgTexture.GetComponent<TextureController> ().Init ("Texture/1000_bg", gameContext.GetSetPoint (240, 360, -1f), gameObject);
-			bgTexture.GetComponent<TextureController> ().guiTexture.pixelInset = gameContext.GetResizeRect (480, 720);
+			bgTexture.GetComponent<TextureController> ().guiTexture.pixelInset = gameContext.GetResizeRect (GameContext.BaseWidth, GameContext.BaseHeight);
 		}
 	}
 	

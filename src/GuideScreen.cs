@@ -168,7 +168,7 @@ public class GuideScreen : MonoBehaviour {
         texture1.AddComponent<TextureController>();
         texture1.GetComponent<TextureController>().Init("Texture/1200_bg", gameContext.GetSetPoint(240, 360,0.7f), gameObject);
         // The background is sized to the 480x720 reference frame that the layout coordinates use.
-        texture1.guiTexture.pixelInset = gameContext.GetResizeRect(480, 720);
+        texture1.guiTexture.pixelInset = gameContext.GetResizeRect(GameContext.BaseWidth, GameContext.BaseHeight);
 
         texture2 = new GameObject("texture2");
         texture2.AddComponent<TextureController>();

@@ -37,8 +37,8 @@ public class JudgmentManager
     {
         // Converts screen pixels to the 480x720 frame. OffsetX is added to y before scaling.
         // Example: on a screen 960 wide, x = 480 becomes 240.
-        startFlickPosition = new Vector3(startFlickPosition.x / Screen.width * 480, (startFlickPosition.y + gameContext.OffsetX) / Screen.height * 720, startFlickPosition.z);
-        endFlickPosition = new Vector3(endFlickPosition.x / Screen.width * 480, (endFlickPosition.y + gameContext.OffsetX) / Screen.height * 720, endFlickPosition.z);
+        startFlickPosition = new Vector3(startFlickPosition.x / Screen.width * GameContext.BaseWidth, (startFlickPosition.y + gameContext.OffsetX) / Screen.height * GameContext.BaseHeight, startFlickPosition.z);
+        endFlickPosition = new Vector3(endFlickPosition.x / Screen.width * GameContext.BaseWidth, (endFlickPosition.y + gameContext.OffsetX) / Screen.height * GameContext.BaseHeight, endFlickPosition.z);
 
         // 距離に見合うポイント
         int accuracyPoint = 0;
@@ -258,14 +258,14 @@ public class JudgmentManager
     {
         // Maps table coordinates back to screen pixels. The OffsetX added when scoring is not
         // subtracted here.
-        Vector3 point = new Vector3(( EnemyJudgeArrayData[cardId,0] / 480.0f) * Screen.width, ( EnemyJudgeArrayData[cardId,1] / 720.0f) * Screen.height, 0);
+        Vector3 point = new Vector3(( EnemyJudgeArrayData[cardId,0] / GameContext.BaseWidth) * Screen.width, ( EnemyJudgeArrayData[cardId,1] / GameContext.BaseHeight) * Screen.height, 0);
         return point;
     }
 
     // 指定カードのエンド地点のVector3を返す
     public Vector3 GetEndPoint(int cardId)
     {
-        Vector3 point = new Vector3(( EnemyJudgeArrayData[cardId,2] / 480.0f) * Screen.width, ( EnemyJudgeArrayData[cardId,3] / 720.0f) * Screen.height, 0);
+        Vector3 point = new Vector3(( EnemyJudgeArrayData[cardId,2] / GameContext.BaseWidth) * Screen.width, ( EnemyJudgeArrayData[cardId,3] / GameContext.BaseHeight) * Screen.height, 0);
         return point;
     }
 }

@@ -130,7 +130,7 @@ public class PlaneController : MonoBehaviour {
 		}
 		// Screen pixels are scaled into the same 480x720 space as the rect; a touch at (540, 960)
 		// on a 1080x1920 screen becomes (240, 360).
-		Vector3 mousePos = new Vector3(mousePosition.x / Screen.width * 480, mousePosition.y / Screen.height * 720, 0.0f);
+		Vector3 mousePos = new Vector3(mousePosition.x / Screen.width * GameContext.BaseWidth, mousePosition.y / Screen.height * GameContext.BaseHeight, 0.0f);
 		//タッチされているかどうか
 		if (rect.Contains(new Vector2(mousePos.x, mousePos.y)))
 		{

@@ -484,7 +484,7 @@ public class SettingScreen : MonoBehaviour
 			// A z value of -1 keeps the background behind the buttons, which use 0.5.
 			this.bgTexture.GetComponent<TextureController>().Init("Texture/0500_bg", this.gameContext.GetSetPoint(240f, 360f, -1f), base.gameObject);
 			// 480x720 covers the full layout, so the background fills the screen.
-			this.bgTexture.GetComponent<TextureController>().guiTexture.pixelInset = this.gameContext.GetResizeRect(480f, 720f);
+			this.bgTexture.GetComponent<TextureController>().guiTexture.pixelInset = this.gameContext.GetResizeRect(GameContext.BaseWidth, GameContext.BaseHeight);
 		}
 	}
 
