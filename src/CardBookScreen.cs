@@ -194,7 +194,7 @@ public class CardBookScreen : MonoBehaviour {
 	private void OnClickCard(Texture2D texture) {
 		
 		if (texture != null) {
-      string textureName = ((Texture)texture).name;
+      string textureName = texture.name;
       // Card textures are loaded under zero-padded ids (e.g. "007"), so parsing the name gives the
       // card index; a name that is not numeric throws here.
       int cardId = Int32.Parse(textureName);
@@ -540,7 +540,7 @@ public class CardBookScreen : MonoBehaviour {
 
 			// Converts screen pixels to the 480x720 base layout before the hit test; this
 			// stretches each axis separately and ignores the letterbox offsets.
-			Vector3 point = new Vector3 (mousePosition.x / (float)Screen.width * GameContext.BaseWidth, mousePosition.y / (float)Screen.height * GameContext.BaseHeight, 0f);
+			Vector3 point = new Vector3 (mousePosition.x / Screen.width * GameContext.BaseWidth, mousePosition.y / Screen.height * GameContext.BaseHeight, 0f);
 			if (rect.Contains (new Vector2(point.x, point.y))) {
 				if(ClickFunc != null) ClickFunc (plane.GetComponent<MeshRenderer>().materials[0].mainTexture as Texture2D);
 				sound.Play(Sound.SoundName.OK);

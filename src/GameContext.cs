@@ -183,7 +183,7 @@ public class GameContext : MonoBehaviour {
 
     // Screens taller than 2:3 get a larger orthographic size so the 720-unit height is not
     // cropped; at 1080x1920, r = 1.778 gives 360*1.185 = 426.7.
-    float r = (float)ScreenHeight / (float)ScreenWidth;
+    float r = (float)ScreenHeight / ScreenWidth;
     if (r>1.5f) {
       c.orthographicSize = c.orthographicSize * (r/1.5f);
     }

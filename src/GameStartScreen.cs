@@ -84,8 +84,8 @@ public class GameStartScreen : MonoBehaviour {
 
 		gameContext.DoSceneLoadComplete ();
 
-		gameContext.Debug.Log("@@@@@@ UseMemory test" + (int)(GC.GetTotalMemory(false)/1024) ); 
-		gameContext.Debug.Log("@@@@@@ UseMemory2 test" + (int)(Profiler.usedHeapSize/1048576u) ); 
+		gameContext.Debug.Log("@@@@@@ UseMemory test" + GC.GetTotalMemory(false)/1024 ); 
+		gameContext.Debug.Log("@@@@@@ UseMemory2 test" + Profiler.usedHeapSize/1048576u ); 
 		gameContext.Debug.Log("@@@@@@ MaxMemory test" + SystemInfo.systemMemorySize ); 
 		sound=GameObject.Find("Sound").GetComponent<Sound>();
 		if(sound!=null){

@@ -82,7 +82,7 @@ public class JudgmentManager
         }
 
         // Example: 15 points hit gives 15 / 20 * 80 = 60.
-        accuracyPoint = (int)((distance / (float)20) * 80);
+        accuracyPoint = (int)(distance / 20f * 80);
         gameContext.Debug.Log("###########JudgeMmentManager point = " + accuracyPoint);
 
         // 角度の演算
@@ -121,7 +121,7 @@ public class JudgmentManager
         // gapが0でなければ角度のポイントを加算する
         if (gap != 0)
         {
-            accuracyPoint += (int)((gap / (float)90) * 25);
+            accuracyPoint += (int)(gap / 90f * 25);
         }
 
         // Needed because 80 + 25 can reach 105.

@@ -14,7 +14,7 @@ public class SplashScreen : MonoBehaviour
 		// A rect offset by half the screen in each direction, at full screen size, centres the
 		// splash and stretches it to cover the screen. For example, at 480x800 it is (-240, -400,
 		// 480, 800).
-		GameObject.Find("splash").guiTexture.pixelInset = new Rect((float)(-(float)(Screen.width / 2)), (float)(-(float)(Screen.height / 2)), (float)Screen.width, (float)Screen.height);
+		GameObject.Find("splash").guiTexture.pixelInset = new Rect(-(Screen.width / 2), -(Screen.height / 2), Screen.width, Screen.height);
 		Application.LoadLevelAdditive("PreLoadResource");
 	}
 

@@ -22,7 +22,7 @@ public class TextureController : MonoBehaviour
 		this.DefaultTexture = texture2D;
 		base.gameObject.transform.position = setPoint;
 		// The hit area comes from the texture's own pixel size, scaled by GetResizeRect.
-		base.gameObject.guiTexture.pixelInset = this.gameContext.GetResizeRect((float)texture2D.width, (float)texture2D.height);
+		base.gameObject.guiTexture.pixelInset = this.gameContext.GetResizeRect(texture2D.width, texture2D.height);
 		// The point is kept relative to the parent, so a screen parked off view by Unload takes its
 		// controls along and a Load that builds them before moving back shows them in place.
 		base.gameObject.transform.parent = parent.transform;
@@ -38,7 +38,7 @@ public class TextureController : MonoBehaviour
 		base.gameObject.guiTexture.texture = texture;
 		this.DefaultTexture = texture;
 		base.gameObject.transform.position = setPoint;
-		base.gameObject.guiTexture.pixelInset = this.gameContext.GetResizeRect((float)texture.width, (float)texture.height);
+		base.gameObject.guiTexture.pixelInset = this.gameContext.GetResizeRect(texture.width, texture.height);
 		base.gameObject.transform.parent = parent.transform;
 		base.gameObject.transform.localPosition = setPoint;
 		base.gameObject.transform.localScale = new Vector3(0f, 0f, 1f);
@@ -80,7 +80,7 @@ public class TextureController : MonoBehaviour
 	{
 		// The viewport position is converted to pixels and then offset by pixelInset. For example,
 		// x 0.5 on a 480-pixel screen with inset x of -50 gives a left edge at 190.
-		Rect rect = new Rect((float)((int)(base.transform.position.x * (float)Screen.width + base.guiTexture.pixelInset.x)), (float)((int)(base.transform.position.y * (float)Screen.height + base.guiTexture.pixelInset.y)), base.guiTexture.pixelInset.width, base.guiTexture.pixelInset.height);
+		Rect rect = new Rect((int)(base.transform.position.x * Screen.width + base.guiTexture.pixelInset.x), (int)(base.transform.position.y * Screen.height + base.guiTexture.pixelInset.y), base.guiTexture.pixelInset.width, base.guiTexture.pixelInset.height);
 		return rect.Contains(new Vector2(Input.mousePosition.x, Input.mousePosition.y));
 	}
 

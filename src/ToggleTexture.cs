@@ -45,7 +45,7 @@ public class ToggleTexture : MonoBehaviour
 		base.gameObject.transform.position = setPoint;
 		// The size is taken from the on texture, so both textures are expected to share its
 		// dimensions.
-		base.gameObject.guiTexture.pixelInset = component.GetResizeRect((float)texture2D.width, (float)texture2D.height);
+		base.gameObject.guiTexture.pixelInset = component.GetResizeRect(texture2D.width, texture2D.height);
 		base.gameObject.transform.parent = parent.transform;
 		base.gameObject.transform.localPosition = setPoint;
 		base.gameObject.transform.localScale = new Vector3(0f, 0f, 1f);
