@@ -64,8 +64,7 @@ public class CardBookScreen : MonoBehaviour {
 			InitNumbers ();
 		}
 		
-		Vector3 setPosition = Vector3.zero;
-		transform.position = setPosition;
+		transform.position = Vector3.zero;
 		UpDateTextures();
 		isLoaded = true;
     gameContext.isEscapeKeyDown = false;
@@ -75,8 +74,7 @@ public class CardBookScreen : MonoBehaviour {
 
 		ReleaseButton ();
 		isLoaded = false;
-		Vector3 setPosition = new Vector3 (1000f, 0f, 0f);
-		transform.position = setPosition;
+		transform.position = new Vector3 (1000f, 0f, 0f);
 
 		if (PageRight != null) {
 			ReleaseNumbers();

@@ -59,8 +59,7 @@ public class CreditScreen : MonoBehaviour {
 		InitButton ();
 		InitTexture ();
 		
-		Vector3 setPosition = Vector3.zero;
-		transform.position = setPosition;
+		transform.position = Vector3.zero;
 		
 		isView = true;
 		gameContext.isEscapeKeyDown = false;
@@ -71,8 +70,7 @@ public class CreditScreen : MonoBehaviour {
 		ReleaseTexture ();
 		
 		// Moving the root off to x=10 keeps it out of the camera's view instead of destroying it.
-		Vector3 setPosition = new Vector3 (10f, 0f, 0f);
-		transform.position = setPosition;
+		transform.position = new Vector3 (10f, 0f, 0f);
 		
 		gameContext.SceneLoadComplete -= Unload;
 		

@@ -22,9 +22,8 @@ public static class Line
                 AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 
                 AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
-                AndroidJavaObject uriObject = null;
                 // The message is percent-encoded, so its newline, spaces and URL stay in the text.
-                uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "line://msg/text/" + Uri.EscapeDataString(message));
+                AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "line://msg/text/" + Uri.EscapeDataString(message));
 
                 AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent", "android.intent.action.VIEW");
                 intentObject.Call<AndroidJavaObject>("setData", uriObject).Dispose();

@@ -109,8 +109,6 @@ public class Lottery
             // 結果
             int lotResult = -1;
 
-            int result = 0;
-
             gameContext.Debug.Log("#######Lottery Category(0-9) --> " + notExistNumber[0]+ "," + notExistNumber[1]+ "," + notExistNumber[2]+ "," + notExistNumber[3]+ "," + notExistNumber[4]+ "," + notExistNumber[5]+ "," + notExistNumber[6]+ "," + notExistNumber[7]+ "," + notExistNumber[8]+ "," + notExistNumber[9]+ ",");
             // カードカテゴリによって抽選場所を決める
             switch (notExistNumber[i])
@@ -122,10 +120,8 @@ public class Lottery
                     if (angainedCardIds.Count > 0)
                     {
                         // リストのアイテムで割ってその数を得る
-                        int erg = angainedCardIds[rndAnswer % angainedCardIds.Count];
-                        gameContext.Debug.Log("#######Lottery lotResult 10% --> " + erg);
-						
-                        lotResult = erg;
+                        lotResult = angainedCardIds[rndAnswer % angainedCardIds.Count];
+                        gameContext.Debug.Log("#######Lottery lotResult 10% --> " + lotResult);
                         i++;
                     }
                     else
@@ -143,9 +139,8 @@ public class Lottery
                 case 8:
                 case 9:
                     // Never empty: Standard always has 36 ids and the other modes at least 36.
-                    result = opening3PageCardIds[rndAnswer % opening3PageCardIds.Count];
-                    gameContext.Debug.Log("#######Lottery lotResult 70% --> " + result);
-                    lotResult = result;
+                    lotResult = opening3PageCardIds[rndAnswer % opening3PageCardIds.Count];
+                    gameContext.Debug.Log("#######Lottery lotResult 70% --> " + lotResult);
                     i++;
                     break;
 
@@ -154,9 +149,8 @@ public class Lottery
                 case 7:
                     if (openingYoungPageCardIds.Count > 0)
                     {
-                        result = openingYoungPageCardIds[rndAnswer % openingYoungPageCardIds.Count];
-                        gameContext.Debug.Log("#######Lottery lotResult 20% --> " + result);
-                        lotResult = result;
+                        lotResult = openingYoungPageCardIds[rndAnswer % openingYoungPageCardIds.Count];
+                        gameContext.Debug.Log("#######Lottery lotResult 20% --> " + lotResult);
                         i++;
                     }
                     else
@@ -285,9 +279,6 @@ public class Lottery
 
         List<int> cardIds = new List<int>(); // 抽選対象のカードを格納するリスト
 
-        // カードの情報を取る
-        bool[] collectionFlags = gameContext.saveDataManager.LoadCollectionFlags();
-
         switch (lotMode)
         {
             // 通常の抽選
@@ -325,9 +316,6 @@ public class Lottery
         if (finalCardNo >= MaxCardId) finalCardNo = MaxCardId - 1;
 
         List<int> cardIds = new List<int>(); // 抽選対象のカードを格納するリスト
-
-        // カードの情報を取る
-        bool[] collectionFlags = gameContext.saveDataManager.LoadCollectionFlags();
 
         switch (lotMode)
         {

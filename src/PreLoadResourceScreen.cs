@@ -80,8 +80,6 @@ public class PreLoadResourceScreen : MonoBehaviour
 		private void Unload(){
 				Destroy(GameObject.Find("splash"));
 
-				GameObject g = GameObject.Find("SplashScreen");
-
 				gameContext.SceneLoadComplete -= Unload;
 				isView = false;
 		}

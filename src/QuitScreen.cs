@@ -109,7 +109,7 @@ public class QuitScreen : MonoBehaviour
 		AndroidJavaClass unityPlayrer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject activity = unityPlayrer.GetStatic<AndroidJavaObject>("currentActivity");
 		// Sends the Android task to the background instead of quitting the process.
-		bool result = activity.Call<bool>("moveTaskToBack",true);
+		activity.Call<bool>("moveTaskToBack",true);
 	}
 		// Update is called once per frame
 		void Update ()
