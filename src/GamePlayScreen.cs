@@ -309,14 +309,14 @@ public class GamePlayScreen : MonoBehaviour
 		bt1.AddComponent<Button>();
 		bt1.GetComponent<Button>().Init("Texture/1100_btn1","Texture/1100_btn1_on",this.gameContext.GetSetPoint(80f,110.5f,0.5f),base.gameObject,false);
 		bt1.guiTexture.pixelInset = this.gameContext.GetResizeRect(141f,51f);
-		bt1.GetComponent<Button>().OnClick += new Action(this.OnClick1);
+		bt1.GetComponent<Button>().OnClick += this.OnClick1;
 		bt1.transform.parent=this.transform;
 
 		GameObject bt2 = new GameObject ("button2");
 		bt2.AddComponent<Button>();
 		bt2.GetComponent<Button>().Init("Texture/1100_btn2","Texture/1100_btn2_1",this.gameContext.GetSetPoint(400f,110.5f,0.5f),base.gameObject,false);
 		bt2.guiTexture.pixelInset = this.gameContext.GetResizeRect(141f,51f);
-		bt2.GetComponent<Button>().OnClick += new Action(this.OnClick2);
+		bt2.GetComponent<Button>().OnClick += this.OnClick2;
 		bt2.transform.parent=this.transform;
 
 		this.enemyGirlCharacterPlane = new PlaneController();

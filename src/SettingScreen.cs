@@ -63,7 +63,7 @@ public class SettingScreen : MonoBehaviour
 		this.InitTexture();
 		// The icon update handler is attached before the first InitAdIcon, so an update that
 		// arrives after this point refreshes the icons placed below.
-		this.bannerTest.UpdateIcon += new Action(this.UpdateAdIcon);
+		this.bannerTest.UpdateIcon += this.UpdateAdIcon;
 		this.InitAdIcon();
 		this.gameContext.Debug.Log("##### ACTION ADD SETTING #####");
 		// The Android-only object is created only outside the Windows editor, so appC stays null
@@ -71,10 +71,7 @@ public class SettingScreen : MonoBehaviour
 		if (Application.platform != RuntimePlatform.WindowsEditor)
 		{
 			AndroidJavaObject activity = GameObject.Find("AdIcon").GetComponent<BannerTest>().GetActivity();
-			this.appC = new AndroidJavaObject("jp.co.cayto.appc.sdk.android.AppC", new object[]
-			{
-				activity
-			});
+			this.appC = new AndroidJavaObject("jp.co.cayto.appc.sdk.android.AppC", activity);
 			this.gameContext.Debug.Log("##### APPC CREATED #####");
 		}
 		// Other screens wait on this signal to unload themselves, so it must fire once this screen
@@ -98,7 +95,7 @@ public class SettingScreen : MonoBehaviour
 		// Unload parks the screen at x = 10, off screen. Moving it back to the origin makes it
 		// visible again.
 		base.transform.position = Vector3.zero;
-		this.bannerTest.UpdateIcon += new Action(this.UpdateAdIcon);
+		this.bannerTest.UpdateIcon += this.UpdateAdIcon;
 		this.InitAdIcon();
 		this.isView = true;
 		this.gameContext.isEscapeKeyDown = false;
@@ -113,9 +110,9 @@ public class SettingScreen : MonoBehaviour
 		this.ReleaseButton();
 		this.ReleaseTexture();
 		base.transform.position = new Vector3(10f, 0f, 0f);
-		this.bannerTest.UpdateIcon -= new Action(this.UpdateAdIcon);
+		this.bannerTest.UpdateIcon -= this.UpdateAdIcon;
 		this.gameContext.Debug.Log("##### ACTION REMOVE SETTING#####");
-		this.bannerTest.UpdateIcon -= new Action(this.UpdateAdIcon);
+		this.bannerTest.UpdateIcon -= this.UpdateAdIcon;
 		// The ad icons are parented to this screen, so they are destroyed here and rebuilt by
 		// InitAdIcon on the next Load.
 		for (int i = 0; i < this.AdIcon.Length; i++)
@@ -124,7 +121,7 @@ public class SettingScreen : MonoBehaviour
 			this.AdIcon[i] = null;
 		}
 		this.isView = false;
-		this.gameContext.SceneLoadComplete -= new Action(this.Unload);
+		this.gameContext.SceneLoadComplete -= this.Unload;
 	}
 
 	/// <summary>
@@ -291,7 +288,7 @@ public class SettingScreen : MonoBehaviour
 		else
 		{
 			Application.LoadLevelAdditive("CreditScreen");
-			this.gameContext.SceneLoadComplete += new Action(this.Unload);
+			this.gameContext.SceneLoadComplete += this.Unload;
 		}
 	}
 
@@ -306,22 +303,10 @@ public class SettingScreen : MonoBehaviour
 			AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 			AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
-			AndroidJavaObject intent = new AndroidJavaObject("android.content.Intent", new object[]
-			{
-				"android.intent.action.VIEW"
-			});
-			AndroidJavaObject uri = uriClass.CallStatic<AndroidJavaObject>("parse", new object[]
-			{
-				"http://catalog.example"
-			});
-			intent.Call<AndroidJavaObject>("setData", new object[]
-			{
-				uri
-			});
-			activity.Call("startActivity", new object[]
-			{
-				intent
-			});
+			AndroidJavaObject intent = new AndroidJavaObject("android.content.Intent", "android.intent.action.VIEW");
+			AndroidJavaObject uri = uriClass.CallStatic<AndroidJavaObject>("parse", "http://catalog.example");
+			intent.Call<AndroidJavaObject>("setData", uri);
+			activity.Call("startActivity", intent);
 			if (intent != null)
 			{
 				intent.Dispose();
@@ -352,11 +337,7 @@ public class SettingScreen : MonoBehaviour
 			AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 			AndroidJavaClass plugin = new AndroidJavaClass("com.hoge.callactivity.Plugin");
-			plugin.CallStatic("launchActivity", new object[]
-			{
-				"com.hoge.callactivity",
-				activity
-			});
+			plugin.CallStatic("launchActivity", "com.hoge.callactivity", activity);
 			plugin.Dispose();
 			activity.Dispose();
 			unityPlayer.Dispose();
@@ -380,7 +361,7 @@ public class SettingScreen : MonoBehaviour
 			else
 			{
 				Application.LoadLevelAdditive("GameStartScreen");
-				this.gameContext.SceneLoadComplete += new Action(this.Unload);
+				this.gameContext.SceneLoadComplete += this.Unload;
 			}
 		}
 		else
@@ -394,7 +375,7 @@ public class SettingScreen : MonoBehaviour
 			else
 			{
 				Application.LoadLevelAdditive("GamePlayScreen");
-				this.gameContext.SceneLoadComplete += new Action(this.Unload);
+				this.gameContext.SceneLoadComplete += this.Unload;
 			}
 		}
 	}
@@ -418,49 +399,49 @@ public class SettingScreen : MonoBehaviour
 			// Positions use the 480x720 layout that GetSetPoint takes. 240 is the horizontal
 			// centre, and 135 and 345 form the two columns.
 			this.button1.GetComponent<Button>().Init("Texture/0500_btn1", "Texture/0500_btn1_on", this.gameContext.GetSetPoint(240f, 600f, 0.5f), base.gameObject, false);
-			this.button1.GetComponent<Button>().OnClick += new Action(this.OnClick1);
+			this.button1.GetComponent<Button>().OnClick += this.OnClick1;
 		}
 		if (this.button2 == null)
 		{
 			this.button2 = new GameObject("button2");
 			this.button2.AddComponent<ToggleButton>();
 			this.button2.GetComponent<ToggleButton>().Init("Texture/0500_btn2_1", "Texture/0500_btn2_2", "Texture/0500_btn2_1_on", "Texture/0500_btn2_2_on", this.gameContext.GetSetPoint(135f, 490f, 0.5f), base.gameObject, this.isVibrationOn);
-			this.button2.GetComponent<ToggleButton>().OnClick += new Action(this.OnClick2);
+			this.button2.GetComponent<ToggleButton>().OnClick += this.OnClick2;
 		}
 		if (this.button3 == null)
 		{
 			this.button3 = new GameObject("button3");
 			this.button3.AddComponent<ToggleButton>();
 			this.button3.GetComponent<ToggleButton>().Init("Texture/0500_btn3", "Texture/0500_btn3_2", "Texture/0500_btn3_on", "Texture/0500_btn3_2_on", this.gameContext.GetSetPoint(345f, 490f, 0.5f), base.gameObject, this.isGuidOn);
-			this.button3.GetComponent<ToggleButton>().OnClick += new Action(this.OnClick3);
+			this.button3.GetComponent<ToggleButton>().OnClick += this.OnClick3;
 		}
 		if (this.button4 == null)
 		{
 			this.button4 = new GameObject("button4");
 			this.button4.AddComponent<ToggleButton>();
 			this.button4.GetComponent<ToggleButton>().Init("Texture/0500_btn4_1", "Texture/0500_btn4_2", "Texture/0500_btn4_1_on", "Texture/0500_btn4_2_on", this.gameContext.GetSetPoint(135f, 405f, 0.5f), base.gameObject, this.isSoundOn);
-			this.button4.GetComponent<ToggleButton>().OnClick += new Action(this.OnClick4);
+			this.button4.GetComponent<ToggleButton>().OnClick += this.OnClick4;
 		}
 		if (this.button5 == null)
 		{
 			this.button5 = new GameObject("button5");
 			this.button5.AddComponent<Button>();
 			this.button5.GetComponent<Button>().Init("Texture/0500_btn5", "Texture/0500_btn5_on", this.gameContext.GetSetPoint(345f, 405f, 0.5f), base.gameObject, false);
-			this.button5.GetComponent<Button>().OnClick += new Action(this.OnClick5);
+			this.button5.GetComponent<Button>().OnClick += this.OnClick5;
 		}
 		if (this.button6 == null)
 		{
 			this.button6 = new GameObject("button6");
 			this.button6.AddComponent<Button>();
 			this.button6.GetComponent<Button>().Init("Texture/0500_btn6", "Texture/0500_btn6_on", this.gameContext.GetSetPoint(240f, 285f, 0.5f), base.gameObject, false);
-			this.button6.GetComponent<Button>().OnClick += new Action(this.OnClick6);
+			this.button6.GetComponent<Button>().OnClick += this.OnClick6;
 		}
 		if (this.button7 == null)
 		{
 			this.button7 = new GameObject("button7");
 			this.button7.AddComponent<Button>();
 			this.button7.GetComponent<Button>().Init("Texture/0500_btn7", "Texture/0500_btn7_on", this.gameContext.GetSetPoint(240f, 205f, 0.5f), base.gameObject, false);
-			this.button7.GetComponent<Button>().OnClick += new Action(this.OnClick7);
+			this.button7.GetComponent<Button>().OnClick += this.OnClick7;
 		}
 		if (this.button8 == null)
 		{
@@ -470,7 +451,7 @@ public class SettingScreen : MonoBehaviour
 			// The back button's hit area and size are set explicitly to 157x58 instead of being
 			// taken from the texture size.
 			this.button8.GetComponent<Button>().guiTexture.pixelInset = this.gameContext.GetResizeRect(157f, 58f);
-			this.button8.GetComponent<Button>().OnClick += new Action(this.OnClick8);
+			this.button8.GetComponent<Button>().OnClick += this.OnClick8;
 		}
 		this.gameContext.Debug.Log("### ButtonCreated ###");
 	}

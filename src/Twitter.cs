@@ -16,55 +16,36 @@ public static class Twitter
 		if (Application.platform != RuntimePlatform.WindowsEditor)
 		{
 			AndroidJavaObject activity = GameObject.Find("AdIcon").GetComponent<BannerTest>().GetActivity();
-			AndroidJavaObject plugin = new AndroidJavaObject("com.example.unitytweeterplugin.MainActivity", new object[]
+			AndroidJavaObject plugin = new AndroidJavaObject("com.example.unitytweeterplugin.MainActivity", activity);
+			if (plugin.Call<bool>("isNeedOAuth"))
 			{
-				activity
-			});
-			bool isNeedOAuth = plugin.Call<bool>("isNeedOAuth", new object[0]);
-			if (isNeedOAuth)
-			{
-				plugin.Call("OAuth", new object[0]);
+				plugin.Call("OAuth");
 			}
 			else
 			{
-				bool result = plugin.Call<bool>("tweetMessage", new object[]
-				{
-					message
-				});
+				bool result = plugin.Call<bool>("tweetMessage", message);
 				// A Toast must be shown on the Android UI thread, so the result is passed through
 				// runOnUiThread.
-				activity.Call("runOnUiThread", new object[]
-				{
+				activity.Call("runOnUiThread",
 					new AndroidJavaRunnable(delegate
 					{
 						if (result)
 						{
 							AndroidJavaClass toastClass = new AndroidJavaClass("android.widget.Toast");
-							AndroidJavaObject toast = toastClass.CallStatic<AndroidJavaObject>("makeText", new object[]
-							{
-								activity,
-								"Twitterに投稿しました",
-								0
-							});
-							toast.Call("show", new object[0]);
+							AndroidJavaObject toast = toastClass.CallStatic<AndroidJavaObject>("makeText", activity, "Twitterに投稿しました", 0);
+							toast.Call("show");
 							toast.Dispose();
 							toastClass.Dispose();
 						}
 						else
 						{
-							AndroidJavaClass toastClass2 = new AndroidJavaClass("android.widget.Toast");
-							AndroidJavaObject toast2 = toastClass2.CallStatic<AndroidJavaObject>("makeText", new object[]
-							{
-								activity,
-								"投稿に失敗しました",
-								0
-							});
-							toast2.Call("show", new object[0]);
-							toast2.Dispose();
-							toastClass2.Dispose();
+							AndroidJavaClass toastClass = new AndroidJavaClass("android.widget.Toast");
+							AndroidJavaObject toast = toastClass.CallStatic<AndroidJavaObject>("makeText", activity, "投稿に失敗しました", 0);
+							toast.Call("show");
+							toast.Dispose();
+							toastClass.Dispose();
 						}
-					})
-				});
+					}));
 			}
 			plugin.Dispose();
 		}
