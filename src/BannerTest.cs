@@ -13,7 +13,7 @@ public class BannerTest : MonoBehaviour {
 
 	AndroidJavaObject banner;
 	bool isView;
-	AndroidJavaObject plugin4;
+	AndroidJavaObject adIconPlugin;
 	GameContext gameContext;
 	bool first;
 	private bool firstBitmap;
@@ -69,11 +69,11 @@ public class BannerTest : MonoBehaviour {
 				this.activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 				// adimage
 				this.activity.Call("runOnUiThread", new AndroidJavaRunnable(()=>{
-						this.plugin4 = new AndroidJavaObject ("com.example.adiconast.MyController", "YOUR_ADICONAST_MEDIA_CODE" ,this.activity);
+						this.adIconPlugin = new AndroidJavaObject ("com.example.adiconast.MyController", "YOUR_ADICONAST_MEDIA_CODE" ,this.activity);
 						for(int i=0; i<this.useIconNumber; i++){
-							this.plugin4.Call("AddIcon");
+							this.adIconPlugin.Call("AddIcon");
 						}
-						this.plugin4.Call("StartLoading");
+						this.adIconPlugin.Call("StartLoading");
 
 					// バナー広告
 					AndroidJavaObject adSize = new AndroidJavaObject("com.google.ads.AdSize", 320, 50);
@@ -161,9 +161,9 @@ public class BannerTest : MonoBehaviour {
 		if(Application.platform != RuntimePlatform.WindowsEditor){
 			int num = Int32.Parse(id);
 			if(this.bitmapDic.ContainsKey(num)){
-				this.bitmapDic[num] = this.plugin4.Call<byte[]>("getBitmapArray", num);
+				this.bitmapDic[num] = this.adIconPlugin.Call<byte[]>("getBitmapArray", num);
 			}else{
-				this.bitmapDic.Add(num,this.plugin4.Call<byte[]>("getBitmapArray", num));
+				this.bitmapDic.Add(num,this.adIconPlugin.Call<byte[]>("getBitmapArray", num));
 			}
 			gameContext.Debug.Log( "####### GetBitmap ####### id :" + num );
 		}
@@ -273,7 +273,7 @@ public class BannerTest : MonoBehaviour {
 	}
 
 	public void Click(int id){
-		this.plugin4.Call("sublayerTouched", id);
+		this.adIconPlugin.Call("sublayerTouched", id);
 	}
 
 	public void UpdateBanner(){

@@ -14,7 +14,7 @@ public class CardBookScreen : MonoBehaviour {
 	private GameObject PageLeft;
 	private GameObject PageRight;
   private GameObject GetCount;
-  private GameObject Average;
+  private GameObject Percent;
 
 	private List<GameObject> cardTextures;
 	private List<ClickPlaneController> planes;
@@ -25,7 +25,7 @@ public class CardBookScreen : MonoBehaviour {
 
   private bool[] collectionFlags;
   private int getCardCount;
-  private int getCardAverage;
+  private int getCardPercent;
 
 	private Vector3 startMousePosition = new Vector3(-1, -1, -1);
 	private float bannerOffset = 80f;
@@ -291,9 +291,9 @@ public class CardBookScreen : MonoBehaviour {
 		GetCount.GetComponent<NumberLabel>().SetParams(190f, 652f, 7.5f, 12.5f, 1f);
 		GetCount.GetComponent<NumberLabel>().Value = 100f;		
 
-    Average = NumberLabelFactory.Create(gameContext.GetSetPoint(260f, 150f, 0.5f), 3, NumberLabelFactory.ReadNumberTexturesForPath("Texture/Number/0200_comp/"));
-		Average.GetComponent<NumberLabel>().SetParams(310f, 652f, 7.5f, 12.5f, 1f);
-		Average.GetComponent<NumberLabel>().Value = 100f;		
+    Percent = NumberLabelFactory.Create(gameContext.GetSetPoint(260f, 150f, 0.5f), 3, NumberLabelFactory.ReadNumberTexturesForPath("Texture/Number/0200_comp/"));
+		Percent.GetComponent<NumberLabel>().SetParams(310f, 652f, 7.5f, 12.5f, 1f);
+		Percent.GetComponent<NumberLabel>().Value = 100f;		
 
 	}
 
@@ -312,9 +312,9 @@ public class CardBookScreen : MonoBehaviour {
 			GetCount.GetComponent<NumberLabel>().Release();
 			GetCount = null;
 		}
-		if (Average != null) {
-			Average.GetComponent<NumberLabel>().Release();
-			Average = null;
+		if (Percent != null) {
+			Percent.GetComponent<NumberLabel>().Release();
+			Percent = null;
 		}
 	}
 
@@ -409,7 +409,7 @@ public class CardBookScreen : MonoBehaviour {
 		}
 
     GetCount.GetComponent<NumberLabel>().Value = this.getCardCount;
-    Average.GetComponent<NumberLabel>().Value = this.getCardAverage;
+    Percent.GetComponent<NumberLabel>().Value = this.getCardPercent;
 	}
 
 
@@ -429,7 +429,7 @@ public class CardBookScreen : MonoBehaviour {
 
     this.collectionCardOpenFlag = gameContext.saveDataManager.LoadCollectionOpenCardFlags();
     // Percentage is truncated, not rounded: 50 of 96 cards gives 52.08, shown as 52.
-    this.getCardAverage = (int)((float)this.getCardCount / 96 * 100);
+    this.getCardPercent = (int)((float)this.getCardCount / 96 * 100);
   }
 
 

@@ -97,7 +97,7 @@ public class GamePlayScreen : MonoBehaviour
 
 	private List<GameObject> effectObjectList;
 
-	private Vector3 effectPositon;
+	private Vector3 effectPosition;
 
 	private bool isDrawComboAnimation;
 
@@ -353,10 +353,10 @@ public class GamePlayScreen : MonoBehaviour
 		this.roundTogglePlane = new PlaneController();
 		this.roundTogglePlane.Init("Texture/1100_stage","Shader/MyUnlitTransparent",new Vector3(457f,584.5f,GameLayer.RoundLamp),base.gameObject,false);
 		this.roundTogglePlane.SetSize(35f,35f);
-		PlaneController balckBack = new PlaneController();
-		balckBack.Init("Texture/1100_bg","Shader/MyUnlitTransparent",new Vector3(240f,360f,GameLayer.Frame),base.gameObject,false);
-		balckBack.SetSize(GameContext.BaseWidth, GameContext.BaseHeight);
-		balckBack.SetColor(new Color(1.0f,1.0f,1.0f,0f));
+		PlaneController blackBack = new PlaneController();
+		blackBack.Init("Texture/1100_bg","Shader/MyUnlitTransparent",new Vector3(240f,360f,GameLayer.Frame),base.gameObject,false);
+		blackBack.SetSize(GameContext.BaseWidth, GameContext.BaseHeight);
+		blackBack.SetColor(new Color(1.0f,1.0f,1.0f,0f));
 
 		this.gameContext.DoSceneLoadComplete ();
 		this.isView = true;
@@ -952,7 +952,7 @@ public class GamePlayScreen : MonoBehaviour
 				this.gameContext.Debug.Log("#$#$#$# EnemyGudgeLineCreate {" + x + "f, " + y + "f, " + ex + "f," + ey + "f,}, //Enemy NO." +  enemyId[roundCount - 1]);
 			}
 			this.playerCursor.transform.position = this.gameContext.GetSetPoint(-999f , -999f , 0.9f);
-			this.effectPositon = this.startFlickPosition;
+			this.effectPosition = this.startFlickPosition;
 			// Splits the swipe into 20 equal steps, with the sign matching the swipe direction.
 			this.moveX=Math.Abs(this.startFlickPosition.x - this.endFlickPosition.x) / 20f;
 			this.moveY=Math.Abs(this.startFlickPosition.y - this.endFlickPosition.y) / 20f;
@@ -1107,17 +1107,17 @@ public class GamePlayScreen : MonoBehaviour
 		// Same 9-of-12 throttle and shared counter as DrawPlayerLineForPlane. Calling both in one
 		// frame moves the counter twice.
 		if( this.alphaControllCounter++ % 12 < 9 ){
-			Vector3 stratPoint 	= judgmentManager.GetStartPoint(enemyId [this.roundCount - 1]);
+			Vector3 startPoint 	= judgmentManager.GetStartPoint(enemyId [this.roundCount - 1]);
 			Vector3 endPoint 		= judgmentManager.GetEndPoint(enemyId [this.roundCount - 1]);
-			float x = stratPoint.x; // 始点のx値
-			float y = stratPoint.y; // 始点のy値
-			float dX = Math.Abs(stratPoint.x - endPoint.x);
-			float dY = Math.Abs(stratPoint.y - endPoint.y);
+			float x = startPoint.x; // 始点のx値
+			float y = startPoint.y; // 始点のy値
+			float dX = Math.Abs(startPoint.x - endPoint.x);
+			float dY = Math.Abs(startPoint.y - endPoint.y);
 			float length = (float)Math.Sqrt(dX * dX + dY * dY); // キャラクターの長さを求める
 			
 			// 角度を求める
-			float diffX = stratPoint.x - endPoint.x;
-			float diffY = stratPoint.y - endPoint.y;
+			float diffX = startPoint.x - endPoint.x;
+			float diffY = startPoint.y - endPoint.y;
 
 			double radian = Math.Atan2(diffY, diffX);
 			double angle = 360 - radian * 180 / Math.PI; // 指が動いた運動角度
@@ -1126,8 +1126,8 @@ public class GamePlayScreen : MonoBehaviour
 			if (angle > 180 ) {angle -= 180;}
 
 			//キャラクター座標を中心に
-			x = x - ((stratPoint.x - endPoint.x) / 2f );
-			y = y - ((stratPoint.y - endPoint.y) / 2f );
+			x = x - ((startPoint.x - endPoint.x) / 2f );
+			y = y - ((startPoint.y - endPoint.y) / 2f );
 			x = x / Screen.width * GameContext.BaseWidth;
 			y = y / Screen.height * GameContext.BaseHeight;
 
@@ -1197,25 +1197,25 @@ public class GamePlayScreen : MonoBehaviour
 	/// </summary>
 	private void DrawEnemyPerfectLineAnime(){
 
-		Vector3 stratPoint 	= judgmentManager.GetStartPoint(enemyId [this.roundCount - 1]);
+		Vector3 startPoint 	= judgmentManager.GetStartPoint(enemyId [this.roundCount - 1]);
 		Vector3 endPoint 		= judgmentManager.GetEndPoint(enemyId [this.roundCount - 1]);
-		float x = stratPoint.x; // 始点のx値
-		float y = stratPoint.y; // 始点のy値
-		float dX = Math.Abs(stratPoint.x - endPoint.x);
-		float dY = Math.Abs(stratPoint.y - endPoint.y);
+		float x = startPoint.x; // 始点のx値
+		float y = startPoint.y; // 始点のy値
+		float dX = Math.Abs(startPoint.x - endPoint.x);
+		float dY = Math.Abs(startPoint.y - endPoint.y);
 
 		//お手本線の長さ
 		float length = (float)Math.Sqrt(dX * dX + dY * dY); // キャラクターの長さを求める
 		// 角度を求める
-		float diffX = stratPoint.x - endPoint.x;
-		float diffY = stratPoint.y - endPoint.y;
+		float diffX = startPoint.x - endPoint.x;
+		float diffY = startPoint.y - endPoint.y;
 		double radian = Math.Atan2(diffY, diffX);
 		double angle = 360 - radian * 180 / Math.PI; // 指が動いた運動角度
 		if (angle < 0) angle += 360;
 		if (angle > 180 ) {angle -= 180;}
 		//キャラクター座標を中心に
-		x = x - ((stratPoint.x - endPoint.x) / 2f );
-		y = y - ((stratPoint.y - endPoint.y) / 2f );
+		x = x - ((startPoint.x - endPoint.x) / 2f );
+		y = y - ((startPoint.y - endPoint.y) / 2f );
 		x = x / Screen.width * GameContext.BaseWidth;
 		y = y / Screen.height * GameContext.BaseHeight;
 		if(isSetPosition == false){
@@ -1319,7 +1319,7 @@ public class GamePlayScreen : MonoBehaviour
 		return (float)angle;
 	}
 
-	private float GetSlushEffectAngle()
+	private float GetSlashEffectAngle()
 	{
 		float diffX = startFlickPosition.x - endFlickPosition.x;
 		float diffY = startFlickPosition.y - endFlickPosition.y;
@@ -1478,7 +1478,7 @@ public class GamePlayScreen : MonoBehaviour
 		this.gameContext.playData.temporary.startFlickPosition = this.startFlickPosition;
 		this.gameContext.playData.temporary.endFlickPosition = this.endFlickPosition;
 
-		this.gameContext.playData.temporary.effectPosition = this.effectPositon;
+		this.gameContext.playData.temporary.effectPosition = this.effectPosition;
 
 		this.gameContext.playData.temporary.roundCount = this.roundCount;
 
@@ -1529,7 +1529,7 @@ public class GamePlayScreen : MonoBehaviour
 			this.startFlickPosition = this.gameContext.playData.temporary.startFlickPosition;
 			this.endFlickPosition = this.gameContext.playData.temporary.endFlickPosition;
 
-			this.effectPositon = this.gameContext.playData.temporary.effectPosition;
+			this.effectPosition = this.gameContext.playData.temporary.effectPosition;
 
 			this.roundCount = this.gameContext.playData.temporary.roundCount;
 
@@ -1892,18 +1892,18 @@ public class GamePlayScreen : MonoBehaviour
 	/// Picks one of a fixed set of arrow rotations from the target line's direction.
 	/// </summary>
 	private void SetYajirushiRotate(){
-		Vector3 stratPoint 	= judgmentManager.GetStartPoint(enemyId [this.roundCount - 1]);
+		Vector3 startPoint 	= judgmentManager.GetStartPoint(enemyId [this.roundCount - 1]);
 		Vector3 endPoint 		= judgmentManager.GetEndPoint(enemyId [this.roundCount - 1]);
-		float x = stratPoint.x; // 始点のx値
-		float y = stratPoint.y; // 始点のy値
-		float dX = Math.Abs(stratPoint.x - endPoint.x);
-		float dY = Math.Abs(stratPoint.y - endPoint.y);
+		float x = startPoint.x; // 始点のx値
+		float y = startPoint.y; // 始点のy値
+		float dX = Math.Abs(startPoint.x - endPoint.x);
+		float dY = Math.Abs(startPoint.y - endPoint.y);
 		
 		//お手本線の長さ
 		float length = (float)Math.Sqrt(dX * dX + dY * dY); // キャラクターの長さを求める
 		// 角度を求める
-		float diffX = stratPoint.x - endPoint.x;
-		float diffY = stratPoint.y - endPoint.y;
+		float diffX = startPoint.x - endPoint.x;
+		float diffY = startPoint.y - endPoint.y;
 		double radian = Math.Atan2(diffY, diffX);
 		double angle = 360 - radian * 180 / Math.PI; // 指が動いた運動角度
 		if (angle < 0) angle += 360;

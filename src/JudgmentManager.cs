@@ -165,7 +165,7 @@ public class JudgmentManager
     }
 
     // 半回転の角度を取得
-    private int GetHarfRadian(Vector3 startFlickPosition, Vector3 endFlickPosition)
+    private int GetHalfRadian(Vector3 startFlickPosition, Vector3 endFlickPosition)
     {
         // Gives the angle of the line in degrees, folded into 0..180.
         float x = startFlickPosition.x - endFlickPosition.x;
@@ -181,7 +181,7 @@ public class JudgmentManager
     }
 
     // 半回転の角度を取得
-    private int GetHarfRadianForEnemy(int cardId)
+    private int GetHalfRadianForEnemy(int cardId)
     {
         float x = EnemyJudgeArrayData[cardId,0] - EnemyJudgeArrayData[cardId,2];
         float y = EnemyJudgeArrayData[cardId,1] - EnemyJudgeArrayData[cardId,3];

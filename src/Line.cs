@@ -9,7 +9,7 @@ public static class Line
 {
 	public static string MessageTemplate = "パイを探してスラッシュしまくれ！パイスラで"; 
 	public static string Template1 = "Pを獲得！";
-	public static string Templete2 = "おすすめアプリ 「パイスラッシュ」 http://promo.example/app";
+	public static string Template2 = "おすすめアプリ 「パイスラッシュ」 http://promo.example/app";
 
     private static void Post(string message)
     {
@@ -92,19 +92,19 @@ public static class Line
 
     public static void PostMessage()
     {
-        Post(Templete2);
+        Post(Template2);
     }
 
 	public static void PostMessage(string message)
     {
         // Example: a message of "120" posts MessageTemplate, "120", Template1, a newline, then
-        // Templete2.
-        Post(MessageTemplate + message + Template1 + "\n" + Templete2);
+        // Template2.
+        Post(MessageTemplate + message + Template1 + "\n" + Template2);
     }
 
     public static void PostMessage(string message, string prefixMessage)
     {
         // The prefix takes the place of MessageTemplate.
-        Post(prefixMessage + message + Template1 + "\n" + Templete2);
+        Post(prefixMessage + message + Template1 + "\n" + Template2);
     }
 }

@@ -24,7 +24,7 @@ public class Lottery
     private LotMode lotMode;
 
     // 新規として選ばれるカードのリスト
-    private List<int> angainedCardIds;
+    private List<int> newCardIds;
 
     // 開始３ページの抽選用リスト
     private List<int> opening3PageCardIds;
@@ -64,7 +64,7 @@ public class Lottery
     public int[] GetLotResult(GameContext gameContext)
     {
         // Counts failed draws. It is shared by all ten slots and never reset.
-        int    notExistNumberLcv = 0;
+        int    failedDrawCount = 0;
 
         // Seeded from the tick count, so two draws in the same tick give the same sequence.
         System.Random    rnd = new System.Random(System.Environment.TickCount);
@@ -76,7 +76,7 @@ public class Lottery
             isExist[i] = true;
             answer[i] = -1;
         }
-        int[] notExistNumber = new int[10];
+        int[] slotCategories = new int[10];
 
         // Builds a random permutation of 0..9. Each slot gets a distinct category, so a round has
         // one "new" slot (2), seven slots from the opening pages, and two slots from the newest
@@ -86,10 +86,10 @@ public class Lottery
             while (true)
             {
                 // The result is 0..65534, so taking it modulo 10 slightly favours some digits.
-                notExistNumber[i] = rnd.Next(0, 65535) % 10;
-                if (isExist[notExistNumber[i]])
+                slotCategories[i] = rnd.Next(0, 65535) % 10;
+                if (isExist[slotCategories[i]])
                 {
-                    isExist[notExistNumber[i]] = false;
+                    isExist[slotCategories[i]] = false;
                     break;
                 }
                 else
@@ -109,18 +109,18 @@ public class Lottery
             // 結果
             int lotResult = -1;
 
-            gameContext.Debug.Log("#######Lottery Category(0-9) --> " + notExistNumber[0]+ "," + notExistNumber[1]+ "," + notExistNumber[2]+ "," + notExistNumber[3]+ "," + notExistNumber[4]+ "," + notExistNumber[5]+ "," + notExistNumber[6]+ "," + notExistNumber[7]+ "," + notExistNumber[8]+ "," + notExistNumber[9]+ ",");
+            gameContext.Debug.Log("#######Lottery Category(0-9) --> " + slotCategories[0]+ "," + slotCategories[1]+ "," + slotCategories[2]+ "," + slotCategories[3]+ "," + slotCategories[4]+ "," + slotCategories[5]+ "," + slotCategories[6]+ "," + slotCategories[7]+ "," + slotCategories[8]+ "," + slotCategories[9]+ ",");
             // カードカテゴリによって抽選場所を決める
-            switch (notExistNumber[i])
+            switch (slotCategories[i])
             {
                 // ２：10%：新規
                 case 2:
                     // Can be empty when every unlocked card is already collected. The draw then
                     // fails and is retried.
-                    if (angainedCardIds.Count > 0)
+                    if (newCardIds.Count > 0)
                     {
                         // リストのアイテムで割ってその数を得る
-                        lotResult = angainedCardIds[rndAnswer % angainedCardIds.Count];
+                        lotResult = newCardIds[rndAnswer % newCardIds.Count];
                         gameContext.Debug.Log("#######Lottery lotResult 10% --> " + lotResult);
                         i++;
                     }
@@ -184,24 +184,24 @@ public class Lottery
                     // Undoes the increment so the same slot is drawn again.
                     i--;
                     gameContext.Debug.Log("#######lotResult false one more lottery");
-                    notExistNumberLcv++;
-                    if (notExistNumberLcv> 100)
+                    failedDrawCount++;
+                    if (failedDrawCount> 100)
                     {
                         gameContext.Debug.Log("#######lotResult lottery Error!!!!!!");
                         // After more than 100 failures, the slot is moved to category 0, whose
                         // list is never empty.
-                        notExistNumber[i] = 0;
+                        slotCategories[i] = 0;
                     }
                 }
             }
             else
             {
                 // -1だったらなにかおかしいのでもう一回抽選を行う
-                notExistNumberLcv++;
-                if (notExistNumberLcv > 100)
+                failedDrawCount++;
+                if (failedDrawCount > 100)
                 {
                     gameContext.Debug.Log("#######lotResult lottery Error!!!!!!");
-                    notExistNumber[i] = 0;
+                    slotCategories[i] = 0;
                 }
             }
         }
@@ -212,23 +212,23 @@ public class Lottery
     private void Init(GameContext gameContext)
     {
         // 新規カードIDを格納したリストを取得
-        angainedCardIds = ReadAngainedCardIds(gameContext);
+        newCardIds = ReadNewCardIds(gameContext);
         // 開始３ページカードIDを格納したリストを取得
-        opening3PageCardIds = ReadOpeing3PageCardIds(gameContext);
-        foreach (int num in angainedCardIds)
+        opening3PageCardIds = ReadOpening3PageCardIds(gameContext);
+        foreach (int num in newCardIds)
         {
             gameContext.Debug.Log("######## new card 10% list" + num);
         }
 
         // 開始ｎページカードIDを格納したリストを取得
-        openingYoungPageCardIds = ReadOpeingYoungPageCardIds(gameContext);
+        openingYoungPageCardIds = ReadOpeningYoungPageCardIds(gameContext);
     }
 
     /// <summary>
     /// まだ獲得していないカードのIDを読み込む
     /// </summary>
     /// <returns></returns>
-    private List<int> ReadAngainedCardIds(GameContext gameContext)
+    private List<int> ReadNewCardIds(GameContext gameContext)
     {
         // Clamps to the last valid index. The value computed below never exceeds 95.
         int finalCardNo = GetFinalCardNo(gameContext);
@@ -271,7 +271,7 @@ public class Lottery
     ///  開始３ページ
     /// </summary>
     /// <returns></returns>
-    private List<int> ReadOpeing3PageCardIds(GameContext gameContext)
+    private List<int> ReadOpening3PageCardIds(GameContext gameContext)
     {
         int finalCardNo = GetFinalCardNo(gameContext);
     
@@ -310,7 +310,7 @@ public class Lottery
     }
 
     // 開始数ページ
-    private List<int> ReadOpeingYoungPageCardIds(GameContext gameContext)
+    private List<int> ReadOpeningYoungPageCardIds(GameContext gameContext)
     {
         int finalCardNo = GetFinalCardNo(gameContext);
         if (finalCardNo >= MaxCardId) finalCardNo = MaxCardId - 1;

@@ -60,10 +60,10 @@ public class PreLoadResourceScreen : MonoBehaviour
 				Application.LoadLevelAdditive ("SettingScreen");
 		
 				bool isFirstBoot = gameContext.saveDataManager.LoadFirstBootFlag ();
-				bool isNavigatorDisable = gameContext.saveDataManager.LoadNavigatorSetting ();
+				bool isNavigatorOn = gameContext.saveDataManager.LoadNavigatorSetting ();
 				// The guide opens on first boot or when the navigator setting is on; the flag is
 				// saved before loading so the next start skips it.
-				if (isFirstBoot || isNavigatorDisable) {
+				if (isFirstBoot || isNavigatorOn) {
 						gameContext.saveDataManager.SaveFirstBootFlag ();
 						Application.LoadLevelAdditive ("GuideScreen");
 				} else {

@@ -106,8 +106,8 @@ public class QuitScreen : MonoBehaviour
 		// The one-second wait lets the destroys and unload settle before the activity moves to the
 		// background.
 		yield return new WaitForSeconds(1);
-		AndroidJavaClass unityPlayrer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject activity = unityPlayrer.GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+		AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 		// Sends the Android task to the background instead of quitting the process.
 		activity.Call<bool>("moveTaskToBack",true);
 	}

@@ -12,7 +12,7 @@ public class SettingScreen : MonoBehaviour
 
 	private bool isSoundOn;
 
-	private bool isGuidOn;
+	private bool isGuideOn;
 
 	private BannerTest bannerTest;
 
@@ -248,8 +248,8 @@ public class SettingScreen : MonoBehaviour
 	private void OnClick3()
 	{
 		this.gameContext.Debug.Log("SwitchGuidOnOff");
-		this.isGuidOn = !this.isGuidOn;
-		this.gameContext.saveDataManager.SaveNavigatorSetting(this.isGuidOn);
+		this.isGuideOn = !this.isGuideOn;
+		this.gameContext.saveDataManager.SaveNavigatorSetting(this.isGuideOn);
 	}
 
 	private void OnClick4()
@@ -279,10 +279,10 @@ public class SettingScreen : MonoBehaviour
 	/// </summary>
 	private void OnClick5()
 	{
-		GameObject gameObject = GameObject.Find("CreditScreen");
-		if (gameObject != null)
+		GameObject creditScreen = GameObject.Find("CreditScreen");
+		if (creditScreen != null)
 		{
-			gameObject.GetComponent<CreditScreen>().Load();
+			creditScreen.GetComponent<CreditScreen>().Load();
 			this.Unload();
 		}
 		else
@@ -352,10 +352,10 @@ public class SettingScreen : MonoBehaviour
 	{
 		if (!this.gameContext.playData.isGamePlaying)
 		{
-			GameObject gameObject = GameObject.Find("GameStartScreen");
-			if (gameObject != null)
+			GameObject gameStartScreen = GameObject.Find("GameStartScreen");
+			if (gameStartScreen != null)
 			{
-				gameObject.GetComponent<GameStartScreen>().Load();
+				gameStartScreen.GetComponent<GameStartScreen>().Load();
 				this.Unload();
 			}
 			else
@@ -366,10 +366,10 @@ public class SettingScreen : MonoBehaviour
 		}
 		else
 		{
-			GameObject gameObject = GameObject.Find("GamePlayScreen");
-			if (gameObject != null)
+			GameObject gamePlayScreen = GameObject.Find("GamePlayScreen");
+			if (gamePlayScreen != null)
 			{
-				gameObject.GetComponent<GamePlayScreen>().Load();
+				gamePlayScreen.GetComponent<GamePlayScreen>().Load();
 				this.Unload();
 			}
 			else
@@ -387,7 +387,7 @@ public class SettingScreen : MonoBehaviour
 	{
 		this.isVibrationOn = this.gameContext.saveDataManager.LoadVibratorSetting();
 		this.isSoundOn = this.gameContext.saveDataManager.LoadSoundSetting();
-		this.isGuidOn = this.gameContext.saveDataManager.LoadNavigatorSetting();
+		this.isGuideOn = this.gameContext.saveDataManager.LoadNavigatorSetting();
 	}
 
 	private void InitButton()
@@ -412,7 +412,7 @@ public class SettingScreen : MonoBehaviour
 		{
 			this.button3 = new GameObject("button3");
 			this.button3.AddComponent<ToggleButton>();
-			this.button3.GetComponent<ToggleButton>().Init("Texture/0500_btn3", "Texture/0500_btn3_2", "Texture/0500_btn3_on", "Texture/0500_btn3_2_on", this.gameContext.GetSetPoint(345f, 490f, 0.5f), base.gameObject, this.isGuidOn);
+			this.button3.GetComponent<ToggleButton>().Init("Texture/0500_btn3", "Texture/0500_btn3_2", "Texture/0500_btn3_on", "Texture/0500_btn3_2_on", this.gameContext.GetSetPoint(345f, 490f, 0.5f), base.gameObject, this.isGuideOn);
 			this.button3.GetComponent<ToggleButton>().OnClick += this.OnClick3;
 		}
 		if (this.button4 == null)
