@@ -6,7 +6,7 @@ using System.Xml;
 
 public class GameStartScreen : MonoBehaviour {
 	private const int MaxGameCount = 3;
-	public int gameCount = 3;
+	public int gameCount = MaxGameCount;
 	private GameObject button1;
 	private GameObject button2;
 	private GameObject button3;

@@ -40,15 +40,15 @@ public class Sound : MonoBehaviour
 		{
 			this.audioSource[i] = base.gameObject.AddComponent<AudioSource>();
 		}
-		this.audioSource[0].clip = (Resources.Load("Sound_org/ok") as AudioClip);
-		this.audioSource[1].clip = (Resources.Load("Sound_org/cancel") as AudioClip);
-		this.audioSource[2].clip = (Resources.Load("Sound_org/slash") as AudioClip);
-		this.audioSource[3].clip = (Resources.Load("Sound_org/bad") as AudioClip);
-		this.audioSource[4].clip = (Resources.Load("Sound_org/good") as AudioClip);
-		this.audioSource[5].clip = (Resources.Load("Sound_org/perfect") as AudioClip);
-		this.audioSource[6].clip = (Resources.Load("Sound_org/get") as AudioClip);
+		this.audioSource[(int)SoundName.OK].clip = Resources.Load("Sound_org/ok") as AudioClip;
+		this.audioSource[(int)SoundName.CANCEL].clip = Resources.Load("Sound_org/cancel") as AudioClip;
+		this.audioSource[(int)SoundName.SLASH].clip = Resources.Load("Sound_org/slash") as AudioClip;
+		this.audioSource[(int)SoundName.BAD].clip = Resources.Load("Sound_org/bad") as AudioClip;
+		this.audioSource[(int)SoundName.GOOD].clip = Resources.Load("Sound_org/good") as AudioClip;
+		this.audioSource[(int)SoundName.PERFECT].clip = Resources.Load("Sound_org/perfect") as AudioClip;
+		this.audioSource[(int)SoundName.GET].clip = Resources.Load("Sound_org/get") as AudioClip;
 		// Only the cancel sound is played at half volume.
-		this.audioSource[1].volume = 0.5f;
+		this.audioSource[(int)SoundName.CANCEL].volume = 0.5f;
 		this.gameContext = GameObject.Find("GameContext").GetComponent<GameContext>();
 		this.bgmSource = base.gameObject.AddComponent<AudioSource>();
 		// Kept across scene loads so music and sound effects outlive screen changes.
