@@ -1,8 +1,5 @@
 using UnityEngine;
 using System;
-using System.Net.Sockets;
-using System.Diagnostics;
-using System.Security.Cryptography;
 using System.Collections.Generic;
 
 /// <summary>

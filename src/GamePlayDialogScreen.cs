@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Security.Cryptography;
 
 /// <summary>
 /// Confirmation dialog over gameplay: button1 returns to the title screen with title music, button2
